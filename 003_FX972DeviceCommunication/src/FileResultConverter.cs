@@ -430,9 +430,8 @@ namespace FX972_DeviceCommunication
                 allFileDataText = allFileDataText.Remove(newLineIndex, allFileDataText.Length - newLineIndex);
 
                 var key = systemParameter.OutPutParameter["ActiveChannel"];
-                // SelectChannel is written as its string form, unlike the Ch1/Ch2/ALL mapping of
-                // ActiveChannel used in the full-file writes.
-                var value = Convert.ToString((object)systemParameter.SelectChannel);
+                // SelectChannel is written in the ALL/Ch1/Ch2 form the reader expects.
+                var value = systemParameter.SelectChannel == ChannelStatus.CH1 ? "Ch1" : systemParameter.SelectChannel == ChannelStatus.CH2 ? "Ch2" : "ALL";
                 allFileDataText = allFileDataText + key + "=" + value + "\r\n";
 
                  // The length passed is the character count of the string, which equals the byte

@@ -388,20 +388,20 @@ namespace FX972_DeviceCommunication
             this._logger.Debug(string.Format("MainStatus:{0} SubStatus:{1}", response.MainStatus, response.SubStatus));
 
             // メインステータスチェック
-            if (response.MainStatus != MainStatusCode.NORMAL) throw new MainStatusErrorException(String.Format("MainStatus:{0}", response.MainStatus));
+            if (response.MainStatus != StatusCode.OK) throw new MainStatusErrorException(String.Format("MainStatus:{0}", response.MainStatus));
 
             // サブステータスチェック
-            if (response.SubStatus == SubStatusCode.NOERROR ||
+            if (response.SubStatus == SubStatusCode.OK ||
                 response.SubStatus == SubStatusCode.MODIFY_OCCURED)
             {
                 return response;
             }
 
-            // On ERR_OCCUR the error status is queried; this nested call reenters the adapter lock
-            // on the same thread, which Monitor allows.
+            // On ERR_OCCUR the error status is queried directly, past this status check, so an
+            // error reply to it cannot recurse.
             if (response.SubStatus == SubStatusCode.ERR_OCCUR)
             {
-                var res = GetErrorStatus();
+                var res = this._com.GetErrorStatus();
 
                 // A zero third data byte in the error status means no real error, and the original
                 // reply is returned.

@@ -476,8 +476,9 @@ namespace FX972_DeviceCommunication
                     _logger.Error(e);
                     if (e is SubStatusErrorException exception)
                     {
-                        // A channel error from the device is recorded only when an error was
-                        // already pending. Otherwise the overall error is just reset to NONE.
+                        // The device's error becomes the overall error and is recorded for its
+                        // channel. A reply without error details leaves the overall error NONE.
+                        _operationStatus.LastErrorStatus = exception.ErrorStatus;
                         if (_operationStatus.LastErrorStatus != ErrorStatus.NONE)
                         {
                             switch (exception.ChannelStatus)

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using System.Windows;
-using FX971_DeviceCommunication;
+using FX972_DeviceCommunication;
 using FX971_SolderingStationApp.Interface;
 
 namespace FX971_SolderingStationApp

@@ -25,12 +25,12 @@ namespace FX305_DeviceCommunication.Results
         /// <param name="response"></param>
         private SensorTemperatureResult(IReadOnlyList<byte> response) : base(response)
         {
-            // Empty data leaves SensorTemperatureList null, not empty.
-            if (DataBytes.Length <= 0)
-                return;
-
             // 測定結果返却リストを初期化
             SensorTemperatureList = new List<string>();
+
+            // Empty data leaves SensorTemperatureList empty.
+            if (DataBytes.Length <= 0)
+                return;
 
             // 先頭4バイトを取得
             var temp = DataBytes

@@ -1,17 +1,20 @@
+using System;
+
 namespace FX805_DeviceCommunication.Interface
 {
     /// <summary>
     /// This interface need to be implemented for communicate to device.
+    /// Sends a command and returns the raw reply frame that the Results classes decode.
     /// </summary>
-    public interface IDeviceCommunicator
+    public interface IDeviceCommunicator : IDisposable
     {
         /// <summary>
         /// This mathod send data to a device.
         /// </summary>
-        /// <param name="cmd">Command</param>
-        /// <param name="subCmd">SubCommand</param>
-        /// <param name="data">Command data</param>
-        void SendCmd(byte[] cmd, byte[] subCmd, byte[] data);
+        /// <param name="commandCode">Command</param>
+        /// <param name="subCommand">SubCommand</param>
+        /// <param name="dataBytes">Command data</param>
+        void SendCmd(byte[] commandCode, byte[] subCommand, byte[] dataBytes);
 
         /// <summary>
         /// This method receives device data.

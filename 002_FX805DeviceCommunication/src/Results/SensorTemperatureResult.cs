@@ -1,3 +1,4 @@
+using FX805_DeviceCommunication.CodeDefinitions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +8,7 @@ namespace FX805_DeviceCommunication.Results
 {
     public class SensorTemperatureResult : Response
     {
-        public List<string> SensorTemperatureList { get; }
+        public List<string> SensorTemperatureList { get; } = new List<string>();
 
         /// <summary>
         /// Static, so it is shared by every instance and reflects only the most recently built
@@ -25,7 +26,7 @@ namespace FX805_DeviceCommunication.Results
             if (DataBytes.Length == 0)
             {
                 // Byte 6 is the sub status; an empty payload with COM_NOT_EXEC sets the flag, any
-                // other empty reply clears it and leaves the list null.
+                // other empty reply clears it; the list stays empty.
                 if(response[6] == (byte)SubStatusCode.COM_NOT_EXEC)
                 {
                     IsSensorTempComNotExec = true;

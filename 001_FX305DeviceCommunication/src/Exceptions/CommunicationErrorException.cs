@@ -1,0 +1,21 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace FX305_DeviceCommunication.Exceptions
+{
+    /// <summary>
+    /// The station answered, but not as expected.
+    /// </summary>
+    [Serializable]
+    public class CommunicationErrorException : Exception
+    {
+        public CommunicationErrorException(string message) : base(message) { }
+
+        protected CommunicationErrorException(
+            SerializationInfo info,
+            StreamingContext context
+        ) : base(info, context)
+        {
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using FX305_DeviceCommunication;
+using FX305_DeviceCommunication.NotifyPropertyChanged;
+
+namespace StationMonitor
+{
+    /// <summary>
+    /// Watches an FX305 station with its library and prints every model change until Enter is pressed.
+    /// </summary>
+    public static class Fx305Monitor
+    {
+        public static void Run(string port)
+        {
+            var logger = LoggerGetter.Get(Path.Combine(Path.GetTempPath(), "Fx305Monitor.log"), SourceLevels.Information);
+            var sensorTemperature = new SensorTemperatureNotifyPropertyChanged();
+            var operationStatus = new OperationStatusResultNotifyPropertyChanged();
+            var channelParameter = new ChannelParameterNotifyPropertyChanged();
+            var systemParameter = new SystemParameterNotifyPropertyChanged();
+            var modifyResult = new ModifyResultNotifyPropertyChanged();
+            var autoCalibration = new AutoCalibrationNotifyPropertyChanged
+            {
+                OperationStatus = operationStatus,
+                ChannelParameter = channelParameter,
+                ModifyResult = modifyResult,
+            };
+            Program.Print(operationStatus, channelParameter, systemParameter, autoCalibration, modifyResult);
+            sensorTemperature.PropertyChanged += (sender, e) => Console.WriteLine(e.PropertyName == "TemperatureList"
+                ? $"TemperatureList={string.Join(",", sensorTemperature.TemperatureList)}"
+                : $"DisplayTemperature={sensorTemperature.DisplayTemperature}");
+
+            using (var communicator = DeviceCommunicator.Create(logger, port, 1000))
+            using (var tokenSource = new CancellationTokenSource())
+            {
+                var mainProc = MainProc.Create(new FxCommunicator(communicator), logger, sensorTemperature, operationStatus,
+                    channelParameter, systemParameter, autoCalibration, modifyResult);
+                var worker = Task.Run(() =>
+                {
+                    var isPortSearch = false;
+                    mainProc.Run(tokenSource, tokenSource.Token, ref isPortSearch);
+                });
+                Console.ReadLine();
+                tokenSource.Cancel();
+                try
+                {
+                    worker.Wait();
+                }
+                catch (AggregateException e)
+                {
+                    Console.WriteLine($"Stopped: {e.InnerException?.Message}");
+                }
+            }
+        }
+    }
+}

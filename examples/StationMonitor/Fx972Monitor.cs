@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using FX972_DeviceCommunication;
+using FX972_DeviceCommunication.NotifyPropertyChanged;
+
+namespace StationMonitor
+{
+    /// <summary>
+    /// Watches an FX972 station (both channels) with its library and prints every model change until Enter is pressed.
+    /// </summary>
+    public static class Fx972Monitor
+    {
+        public static void Run(string port)
+        {
+            var logger = LoggerGetter.Get(Path.Combine(Path.GetTempPath(), "Fx972Monitor.log"), SourceLevels.Information);
+            var sensorTemperature = new SensorTemperatureNotifyPropertyChanged();
+            var operationStatus = new OperationStatusResultNotifyPropertyChanged();
+            var channelParameter = new ChannelParameterNotifyPropertyChanged();
+            var systemParameter = new SystemParameterNotifyPropertyChanged();
+            var autoCalibration = new AutoCalibrationNotifyPropertyChanged();
+            var modifyResult = new ModifyResultNotifyPropertyChanged();
+            Program.Print(operationStatus, channelParameter, systemParameter, autoCalibration, modifyResult);
+            sensorTemperature.PropertyChanged += (sender, e) =>
+                Console.WriteLine($"{e.PropertyName}={string.Join(",", (List<string>)sender.GetType().GetProperty(e.PropertyName).GetValue(sender))}");
+
+            using (var communicator = DeviceCommunicator.Create(logger, port, 1000))
+            using (var tokenSource = new CancellationTokenSource())
+            {
+                var mainProc = MainProc.Create(new FxCommunicator(communicator), logger, sensorTemperature, operationStatus,
+                    channelParameter, systemParameter, autoCalibration, modifyResult);
+                var worker = Task.Run(() =>
+                {
+                    var isPortSearch = false;
+                    mainProc.Run(tokenSource, tokenSource.Token, ref isPortSearch);
+                });
+                Console.ReadLine();
+                tokenSource.Cancel();
+                try
+                {
+                    worker.Wait();
+                }
+                catch (AggregateException e)
+                {
+                    Console.WriteLine($"Stopped: {e.InnerException?.Message}");
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,83 @@
+// Stand-in for the soldering station device (FX305 answers): the device itself is not rebuilt.
+using System;
+using System.Text;
+
+namespace StationStandIn
+{
+    /// <summary>One channel ("01"); the station's own commands and first Sys/Chn files.</summary>
+    sealed class Fx305 : Model
+    {
+        public override string FirstSys => Lines(
+            "[FX305 Sys]",
+            "SolderTypeParam=Sn_Ag_Cu",
+            "SolderPotSizeParam=075",
+            "IsLifeTimerEnabled=OFF",
+            "LifeTimerTime=012",
+            "IsReadyAlarmEnabled=ON",
+            "PasswordLock=Unlock",
+            "OffsetLockOnPartialLock=Unlock",
+            "PresetSelectLockOnPartialLock=Unlock",
+            "TempSetLockOnPartialLock=Unlock",
+            "Password=---",
+            "TempUnit=C");
+
+        public override string FirstChn => Lines(
+            "[FX305 Chn]",
+            "SettingTemp=0350C",
+            "TempOffset= 000C",
+            "Preset1=0300C",
+            "Preset2=0320C",
+            "Preset3=0350C",
+            "Preset4=0380C",
+            "Preset5=0400C",
+            "OperatePreset=03",
+            "IsPreset1Enabled=ON",
+            "IsPreset2Enabled=ON",
+            "IsPreset3Enabled=ON",
+            "IsPreset4Enabled=ON",
+            "IsPreset5Enabled=ON");
+
+        public override byte[] Answer(Station station, byte command, byte[] sub, byte[] data)
+        {
+            switch (command << 16 | sub[0] << 8 | sub[1])
+            {
+                case 0x540001:
+                    return Encoding.ASCII.GetBytes(Station.Text("FX305", 12, false) + station.IndividualId + "1.00");
+                case 0x540002:
+                    return new byte[] { 0x00 };
+                case 0x540003:
+                    return Encoding.ASCII.GetBytes(Station.Text("G305000000000001", 16, false) + " " + "00060");
+                case 0x540202:
+                    // Single (00) and List (01) both give the current reading of channel 01.
+                    return station.Chunked(Encoding.ASCII.GetBytes(Record(station, "01", "01")), 126);
+                case 0x540307:
+                case 0x980307:
+                    return Preset(station, command, data);
+                case 0x540533:
+                    return Encoding.ASCII.GetBytes(((int)(DateTime.UtcNow - station.Started).TotalSeconds).ToString());
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The station keeps its Chn temperatures in the Sys file's TempUnit: a value in the other
+        /// unit is converted ("0350C" -> "0662F"; offsets " 010C" -> " 018F", without the 32).
+        /// </summary>
+        public override void Stored(Station station, string name)
+        {
+            var unit = station.Value("Sys", "TempUnit");
+            foreach (var line in station.Files["Chn"].Split("\r\n"))
+            {
+                var at = line.IndexOf('=');
+                if (at < 0 || line.Length != at + 6 || !line.EndsWith(unit == "F" ? "C" : "F")
+                    || !int.TryParse(line.Substring(at + 1, 4), out var value))
+                    continue;
+                var isOffset = line[at + 1] == ' ' || line[at + 1] == '-';
+                var shift = isOffset ? 0 : 32;
+                var converted = (int)Math.Round(unit == "F" ? value * 9.0 / 5 + shift : (value - shift) * 5.0 / 9);
+                var text = isOffset ? (converted < 0 ? "-" : " ") + Math.Abs(converted).ToString("000") : converted.ToString("0000");
+                station.SetValue("Chn", line.Substring(0, at), text + unit);
+            }
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using FX805_DeviceCommunication;
+using FX805_DeviceCommunication.NotifyPropertyChanged;
+using Xunit;
+
+namespace SolderingStation.Tests.FX805
+{
+    /// <summary>
+    /// The library joined as a program joins it: DeviceCommunicator on one end of a serial line,
+    /// the stand-in station on the other, the model objects and MainProc.Run on a worker thread.
+    /// </summary>
+    internal sealed class Fx805Session : IDisposable
+    {
+        public readonly StationLine Line;
+        public readonly SensorTemperatureNotifyPropertyChanged Sensor = new SensorTemperatureNotifyPropertyChanged();
+        public readonly OperationStatusResultNotifyPropertyChanged Status = new OperationStatusResultNotifyPropertyChanged();
+        public readonly ChannelParameterNotifyPropertyChanged ChannelParameter = new ChannelParameterNotifyPropertyChanged();
+        public readonly SystemParameterNotifyPropertyChanged SystemParameter = new SystemParameterNotifyPropertyChanged();
+        public readonly ModifyResultNotifyPropertyChanged Modify = new ModifyResultNotifyPropertyChanged();
+        public readonly AutoCalibrationNotifyPropertyChanged AutoCalibration;
+        public readonly CancellationTokenSource TokenSource = new CancellationTokenSource();
+        public readonly Task Running;
+        public bool IsPortSearch;
+        private readonly DeviceCommunicator _communicator;
+
+        /// <summary>One log file for every session: the errors MainProc logs help when a test fails.</summary>
+        private static readonly DeviceCommunicationLogger Logger =
+            new DeviceCommunicationLogger(Path.Combine(Path.GetTempPath(), "fx805-tests.log"), SourceLevels.Warning);
+
+        public Fx805Session(string model = "FX805", bool isPortSearch = false)
+        {
+            Line = new StationLine(model);
+            _communicator = DeviceCommunicator.Create(Logger, Line.HostPort, 1000);
+            AutoCalibration = new AutoCalibrationNotifyPropertyChanged { ChannelParameter = ChannelParameter, ModifyResult = Modify };
+            var mainProc = MainProc.Create(new FxCommunicator(_communicator), Logger, Sensor, Status, ChannelParameter, SystemParameter, AutoCalibration, Modify);
+            IsPortSearch = isPortSearch;
+            Running = Task.Run(() => mainProc.Run(TokenSource, TokenSource.Token, ref IsPortSearch));
+        }
+
+        /// <summary>Waits until the handshake has filled the models and the poll has read temperatures and tip.</summary>
+        public Fx805Session Connected()
+        {
+            WaitFor(() => Status.Id != null && Sensor.TemperatureList.Count > 0 && Modify.TipType != null);
+            return this;
+        }
+
+        public static void WaitFor(Func<bool> condition, int seconds = 10)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed.TotalSeconds < seconds)
+            {
+                Thread.Sleep(50);
+            }
+            Assert.True(condition(), "condition not met in time");
+        }
+
+        public void Dispose()
+        {
+            TokenSource.Cancel();
+            try
+            {
+                Running.Wait(5000);
+            }
+            catch (AggregateException)
+            {
+            }
+            _communicator.Dispose();
+            Line.Dispose();
+        }
+    }
+}
