@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Threading;
-using System.Threading.Tasks;
 using FX305_DeviceCommunication;
 using FX305_DeviceCommunication.NotifyPropertyChanged;
 
@@ -33,25 +31,14 @@ namespace StationMonitor
                 : $"DisplayTemperature={sensorTemperature.DisplayTemperature}");
 
             using (var communicator = DeviceCommunicator.Create(logger, port, 1000))
-            using (var tokenSource = new CancellationTokenSource())
             {
                 var mainProc = MainProc.Create(new FxCommunicator(communicator), logger, sensorTemperature, operationStatus,
                     channelParameter, systemParameter, autoCalibration, modifyResult);
-                var worker = Task.Run(() =>
+                Program.RunUntilEnter(tokenSource =>
                 {
                     var isPortSearch = false;
                     mainProc.Run(tokenSource, tokenSource.Token, ref isPortSearch);
                 });
-                Console.ReadLine();
-                tokenSource.Cancel();
-                try
-                {
-                    worker.Wait();
-                }
-                catch (AggregateException e)
-                {
-                    Console.WriteLine($"Stopped: {e.InnerException?.Message}");
-                }
             }
         }
     }

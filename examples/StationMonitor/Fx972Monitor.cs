@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Threading;
-using System.Threading.Tasks;
 using FX972_DeviceCommunication;
 using FX972_DeviceCommunication.NotifyPropertyChanged;
 
@@ -28,25 +26,14 @@ namespace StationMonitor
                 Console.WriteLine($"{e.PropertyName}={string.Join(",", (List<string>)sender.GetType().GetProperty(e.PropertyName).GetValue(sender))}");
 
             using (var communicator = DeviceCommunicator.Create(logger, port, 1000))
-            using (var tokenSource = new CancellationTokenSource())
             {
                 var mainProc = MainProc.Create(new FxCommunicator(communicator), logger, sensorTemperature, operationStatus,
                     channelParameter, systemParameter, autoCalibration, modifyResult);
-                var worker = Task.Run(() =>
+                Program.RunUntilEnter(tokenSource =>
                 {
                     var isPortSearch = false;
                     mainProc.Run(tokenSource, tokenSource.Token, ref isPortSearch);
                 });
-                Console.ReadLine();
-                tokenSource.Cancel();
-                try
-                {
-                    worker.Wait();
-                }
-                catch (AggregateException e)
-                {
-                    Console.WriteLine($"Stopped: {e.InnerException?.Message}");
-                }
             }
         }
     }

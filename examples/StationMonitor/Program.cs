@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace StationMonitor
 {
@@ -37,6 +39,28 @@ namespace StationMonitor
             {
                 model.PropertyChanged += (sender, e) =>
                     Console.WriteLine($"{e.PropertyName}={sender.GetType().GetProperty(e.PropertyName)?.GetValue(sender)}");
+            }
+        }
+
+        /// <summary>
+        /// Runs a station's MainProc on a worker thread until Enter is pressed, then cancels it and
+        /// waits for it to end.
+        /// </summary>
+        public static void RunUntilEnter(Action<CancellationTokenSource> run)
+        {
+            using (var tokenSource = new CancellationTokenSource())
+            {
+                var worker = Task.Run(() => run(tokenSource));
+                Console.ReadLine();
+                tokenSource.Cancel();
+                try
+                {
+                    worker.Wait();
+                }
+                catch (AggregateException e)
+                {
+                    Console.WriteLine($"Stopped: {e.InnerException?.Message}");
+                }
             }
         }
     }

@@ -75,23 +75,5 @@ namespace StationStandIn
             }
             return null;
         }
-
-        /// <summary>After a stored file, the Chn temperatures (and offsets) follow the Sys file's TempUnit, as FX305's do.</summary>
-        public override void Stored(Station station, string name)
-        {
-            var unit = station.Value("Sys", "TempUnit");
-            foreach (var line in station.Files["Chn"].Split("\r\n"))
-            {
-                var at = line.IndexOf('=');
-                if (at < 0 || line.Length != at + 6 || !line.EndsWith(unit == "F" ? "C" : "F")
-                    || !int.TryParse(line.Substring(at + 1, 4), out var value))
-                    continue;
-                var isOffset = line[at + 1] == ' ' || line[at + 1] == '-';
-                var shift = isOffset ? 0 : 32;
-                var converted = (int)Math.Round(unit == "F" ? value * 9.0 / 5 + shift : (value - shift) * 5.0 / 9);
-                var text = isOffset ? (converted < 0 ? "-" : " ") + Math.Abs(converted).ToString("000") : converted.ToString("0000");
-                station.SetValue("Chn", line.Substring(0, at), text + unit);
-            }
-        }
     }
 }

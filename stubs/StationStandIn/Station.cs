@@ -266,7 +266,7 @@ namespace StationStandIn
                     SetValue(name, line.Substring(0, line.IndexOf('=')), line.Substring(line.IndexOf('=') + 1));
                 _putName = null;
                 FollowTempUnit();
-                _model.Stored(this, name);
+                _model.Stored(this);
             }
             return new byte[0];
         }
@@ -376,9 +376,25 @@ namespace StationStandIn
         /// <summary>Reply data for the model's own commands; null for a command it does not know.</summary>
         public abstract byte[] Answer(Station station, byte command, byte[] sub, byte[] data);
 
-        /// <summary>Called after a PUT has stored a whole file.</summary>
-        public virtual void Stored(Station station, string name)
+        /// <summary>
+        /// The station keeps its Chn temperatures in the Sys file's TempUnit: a value in the other
+        /// unit is converted ("0350C" -> "0662F"; offsets " 010C" -> " 018F", without the 32).
+        /// </summary>
+        public void Stored(Station station)
         {
+            var unit = station.Value("Sys", "TempUnit");
+            foreach (var line in station.Files["Chn"].Split("\r\n"))
+            {
+                var at = line.IndexOf('=');
+                if (at < 0 || line.Length != at + 6 || !line.EndsWith(unit == "F" ? "C" : "F")
+                    || !int.TryParse(line.Substring(at + 1, 4), out var value))
+                    continue;
+                var isOffset = line[at + 1] == ' ' || line[at + 1] == '-';
+                var shift = isOffset ? 0 : 32;
+                var converted = (int)Math.Round(unit == "F" ? value * 9.0 / 5 + shift : (value - shift) * 5.0 / 9);
+                var text = isOffset ? (converted < 0 ? "-" : " ") + Math.Abs(converted).ToString("000") : converted.ToString("0000");
+                station.SetValue("Chn", line.Substring(0, at), text + unit);
+            }
         }
 
         /// <summary>The Chn file key of a setting for a channel ("01"/"02").</summary>
