@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using StationStandIn;
+using Xunit;
 
 namespace SolderingStation.Tests
 {
@@ -46,6 +47,15 @@ namespace SolderingStation.Tests
 
         /// <summary>A line as typed on the stand-in's input, e.g. "notice 0401 Sys".</summary>
         public void Type(string line) => _station.Execute(line);
+
+        /// <summary>Polls until the condition holds; the test fails when it does not within the seconds given.</summary>
+        public static void WaitFor(Func<bool> condition, int seconds = 10)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed.TotalSeconds < seconds)
+                Thread.Sleep(50);
+            Assert.True(condition(), $"condition not met in {seconds} s");
+        }
 
         public void Dispose()
         {

@@ -33,9 +33,9 @@ namespace SolderingStation.Tests.FX305
                 Assert.Equal(OperationStatusCode.RUN, s.Status.OperationStatus);
 
                 s.Line.Type("state 11");
-                WaitFor(() => s.Status.OperationStatus == OperationStatusCode.STOP);
+                StationLine.WaitFor(() => s.Status.OperationStatus == OperationStatusCode.STOP);
                 s.Channel.SetPreset("2");
-                WaitFor(() => s.Sensor.DisplayTemperature == "0320C" && s.Sensor.TemperatureList[0] == "0320C");
+                StationLine.WaitFor(() => s.Sensor.DisplayTemperature == "0320C" && s.Sensor.TemperatureList[0] == "0320C");
             }
         }
 
@@ -68,9 +68,9 @@ namespace SolderingStation.Tests.FX305
                 s.System.SolderTypeParam = SolderType.Sn;
                 s.System.Password = "---";
                 s.Line.Type("notice 0401 Chn");
-                WaitFor(() => s.Channel.TempOffset == -12 && !s.Channel.IsPreset2Enabled);
+                StationLine.WaitFor(() => s.Channel.TempOffset == -12 && !s.Channel.IsPreset2Enabled);
                 s.Line.Type("notice 0401 Sys");
-                WaitFor(() => s.System.SolderTypeParam == SolderType.Sn_Bi && s.System.Password == "CAB");
+                StationLine.WaitFor(() => s.System.SolderTypeParam == SolderType.Sn_Bi && s.System.Password == "CAB");
 
                 s.System.TempUnit = TempUnit.F;
                 // The program keeps the channel model in the system's unit.
@@ -111,17 +111,17 @@ namespace SolderingStation.Tests.FX305
             {
                 s.Line.Type("measure 361");
                 s.Line.Type("notice 0501");
-                WaitFor(() => s.Modify.MeasurementTemperature == "361");
+                StationLine.WaitFor(() => s.Modify.MeasurementTemperature == "361");
                 s.Line.Type("leak 1.25");
                 s.Line.Type("notice 0502");
-                WaitFor(() => s.Modify.LeakVolt == "1.25");
+                StationLine.WaitFor(() => s.Modify.LeakVolt == "1.25");
                 s.Line.Type("resistance 2.00");
                 s.Line.Type("notice 0503");
-                WaitFor(() => s.Modify.TipEarthResistance == "2.00");
+                StationLine.WaitFor(() => s.Modify.TipEarthResistance == "2.00");
 
                 // A grip (or file) notice also refreshes the calibration from what has been reported.
                 s.Line.Type("notice 0003");
-                WaitFor(() => s.Modify.GripId == "G305000000000001" && s.Modify.TemperatureUpdateInterval == "00060"
+                StationLine.WaitFor(() => s.Modify.GripId == "G305000000000001" && s.Modify.TemperatureUpdateInterval == "00060"
                     && s.AutoCalibration.DisplayState == AutoCalibrationProgressState.FirstJudgmentDisplay);
                 Assert.Equal(361, s.AutoCalibration.MeasurementTemp);
                 Assert.Equal(0, s.AutoCalibration.Offset);
@@ -135,9 +135,9 @@ namespace SolderingStation.Tests.FX305
             using (var s = new Session().Connected())
             {
                 s.Line.Type("error SENSOR_ERR");
-                WaitFor(() => s.Status.LastErrorStatus == ErrorStatus.SENSOR);
+                StationLine.WaitFor(() => s.Status.LastErrorStatus == ErrorStatus.SENSOR);
                 s.Line.Type("error none");
-                WaitFor(() => s.Status.LastErrorStatus == ErrorStatus.NONE);
+                StationLine.WaitFor(() => s.Status.LastErrorStatus == ErrorStatus.NONE);
             }
         }
 
@@ -151,16 +151,6 @@ namespace SolderingStation.Tests.FX305
                 Assert.True(s.TokenSource.IsCancellationRequested);
                 Assert.Null(s.Status.Id);
             }
-        }
-
-        static void WaitFor(Func<bool> condition, int seconds = 10)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.Elapsed.TotalSeconds < seconds)
-            {
-                Thread.Sleep(50);
-            }
-            Assert.True(condition(), "condition not met in time");
         }
 
         sealed class Session : IDisposable
@@ -202,7 +192,7 @@ namespace SolderingStation.Tests.FX305
             /// <summary>Waits until the handshake has filled the models and the poll has read the temperatures.</summary>
             public Session Connected()
             {
-                WaitFor(() => Status.Id != null && Sensor.DisplayTemperature != null, 20);
+                StationLine.WaitFor(() => Status.Id != null && Sensor.DisplayTemperature != null, 20);
                 return this;
             }
 

@@ -44,18 +44,8 @@ namespace SolderingStation.Tests.FX805
         /// <summary>Waits until the handshake has filled the models and the poll has read temperatures and tip.</summary>
         public Fx805Session Connected()
         {
-            WaitFor(() => Status.Id != null && Sensor.TemperatureList.Count > 0 && Modify.TipType != null);
+            StationLine.WaitFor(() => Status.Id != null && Sensor.TemperatureList.Count > 0 && Modify.TipType != null);
             return this;
-        }
-
-        public static void WaitFor(Func<bool> condition, int seconds = 10)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.Elapsed.TotalSeconds < seconds)
-            {
-                Thread.Sleep(50);
-            }
-            Assert.True(condition(), "condition not met in time");
         }
 
         public void Dispose()

@@ -31,7 +31,7 @@ namespace SolderingStation.Tests.FX805
                 Assert.Equal(ErrorStatus.NONE, s.Status.LastErrorStatus);
 
                 s.Line.Type("state 11");
-                Fx805Session.WaitFor(() => s.Status.OperationStatus == OperationStatusCode.STOP);
+                StationLine.WaitFor(() => s.Status.OperationStatus == OperationStatusCode.STOP);
             }
         }
 
@@ -72,7 +72,7 @@ namespace SolderingStation.Tests.FX805
                 Assert.Equal(-5, s.ChannelParameter.TempOffset);
                 Assert.False(s.ChannelParameter.IsPreset2Enabled);
                 // The station reads its sensor at the stored setting temperature.
-                Fx805Session.WaitFor(() => s.Sensor.TemperatureList.SequenceEqual(new[] { "0365C" }));
+                StationLine.WaitFor(() => s.Sensor.TemperatureList.SequenceEqual(new[] { "0365C" }));
             }
         }
 
@@ -167,7 +167,7 @@ namespace SolderingStation.Tests.FX805
                     s.Line.Type(line);
                 }
 
-                Fx805Session.WaitFor(() => Convert.ToString(read.GetValue(target)) == expected);
+                StationLine.WaitFor(() => Convert.ToString(read.GetValue(target)) == expected);
             }
         }
 
@@ -177,10 +177,10 @@ namespace SolderingStation.Tests.FX805
             using (var s = new Fx805Session().Connected())
             {
                 s.Line.Type("error TIP-TYPE_ERR");
-                Fx805Session.WaitFor(() => s.Status.LastErrorStatus == ErrorStatus.TIP_TYPE);
+                StationLine.WaitFor(() => s.Status.LastErrorStatus == ErrorStatus.TIP_TYPE);
 
                 s.Line.Type("error none");
-                Fx805Session.WaitFor(() => s.Status.LastErrorStatus == ErrorStatus.NONE);
+                StationLine.WaitFor(() => s.Status.LastErrorStatus == ErrorStatus.NONE);
             }
         }
 
@@ -189,7 +189,7 @@ namespace SolderingStation.Tests.FX805
         {
             using (var s = new Fx805Session("FX305", isPortSearch: true))
             {
-                Fx805Session.WaitFor(() => s.Running.IsCompleted);
+                StationLine.WaitFor(() => s.Running.IsCompleted);
                 Assert.True(s.IsPortSearch);
                 Assert.True(s.TokenSource.IsCancellationRequested);
                 Assert.Null(s.Status.Id);

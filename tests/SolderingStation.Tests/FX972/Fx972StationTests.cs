@@ -62,15 +62,7 @@ namespace SolderingStation.Tests.FX972
             }
         }
 
-        private static void WaitFor(Func<bool> condition, int seconds = 15)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.Elapsed.TotalSeconds < seconds)
-            {
-                Thread.Sleep(100);
-            }
-            Assert.True(condition(), "still not so after " + seconds + " s");
-        }
+        private static void WaitFor(Func<bool> condition, int seconds = 15) => StationLine.WaitFor(condition, seconds);
 
         /// <summary>A parameter file text holding every key once, for the Write*File functions to fill.</summary>
         private static string Template(Dictionary<string, string> outPutParameter) =>
