@@ -432,6 +432,7 @@ namespace FX305_DeviceCommunication
         {
             // Channel values are read in the current system unit, so the system file must already
             // be loaded.
+            _channelParameter.TempUnit = _systemParameter.TempUnit;
             FileResultConverter.FileResultChannelParameterConver(_com, _channelParameter, _systemParameter.TempUnit);
             _operationStatus.SettingTemperature = _channelParameter.SettingTemp;
             _operationStatus.TempUnit = _systemParameter.TempUnit;

@@ -497,6 +497,7 @@ namespace FX805_DeviceCommunication
         /// </summary>
         private void SetChannelParameterFile()
         {
+            _channelParameter.TempUnit = _systemParameter.TempUnit;
             FileResultConverter.FileResultChannelParameterConver(
                 _com,
                 _channelParameter,

@@ -1162,6 +1162,7 @@ namespace FX972_DeviceCommunication
         {
             // The channel file is converted using the current system temperature unit, so the
             // system file has to be loaded first.
+            _channelParameter.TempUnit = _systemParameter.TempUnit;
             FileResultConverter.FileResultChannelParameterConver(
                 _com,
                 _channelParameter,

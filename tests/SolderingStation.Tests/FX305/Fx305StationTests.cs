@@ -52,7 +52,7 @@ namespace SolderingStation.Tests.FX305
                 Assert.Equal(5, s.Channel.OperatePreset);
                 Assert.Equal(400, s.Status.SettingTemperature);
 
-                s.Channel.TempOffset = -12;
+                s.Channel.TempOffset = 30;
                 s.Channel.IsPreset2Enabled = false;
                 s.Channel.SetChannelParameter(s.Channel);
                 s.System.SolderTypeParam = SolderType.Sn_Bi;
@@ -68,13 +68,11 @@ namespace SolderingStation.Tests.FX305
                 s.System.SolderTypeParam = SolderType.Sn;
                 s.System.Password = "---";
                 s.Line.Type("notice 0401 Chn");
-                StationLine.WaitFor(() => s.Channel.TempOffset == -12 && !s.Channel.IsPreset2Enabled);
+                StationLine.WaitFor(() => s.Channel.TempOffset == 30 && !s.Channel.IsPreset2Enabled);
                 s.Line.Type("notice 0401 Sys");
                 StationLine.WaitFor(() => s.System.SolderTypeParam == SolderType.Sn_Bi && s.System.Password == "CAB");
 
                 s.System.TempUnit = TempUnit.F;
-                // The program keeps the channel model in the system's unit.
-                s.Channel.TempUnit = TempUnit.F;
                 s.System.SetTempMode(s.System);
                 Assert.Equal(850, s.Channel.SettingTempMax);
                 Assert.Equal(752, s.Channel.SettingTemp);

@@ -104,7 +104,6 @@ namespace SolderingStation.Tests.FX805
             using (var s = new Fx805Session().Connected())
             {
                 s.SystemParameter.TempUnit = TempUnit.F;
-                s.ChannelParameter.TempUnit = TempUnit.F;
                 s.SystemParameter.SleepTemp = 392;
                 s.SystemParameter.LowTempAlarm = 212;
 

@@ -195,8 +195,6 @@ namespace SolderingStation.Tests.FX972
                 var edit = CopyOf(s.System);
                 edit.TempUnit = TempUnit.F;
                 edit.LowTempAlarm = 180;
-                // The program keeps the channel model in the system's unit.
-                s.Channel.TempUnit = TempUnit.F;
                 s.System.SetTempMode(edit);
                 WaitFor(() => s.System.TempUnit == TempUnit.F && s.System.LowTempAlarm == 180 && s.Channel.Channel1SettingTemp == 662);
             }
