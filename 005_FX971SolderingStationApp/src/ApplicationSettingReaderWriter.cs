@@ -6,8 +6,8 @@ using FX971_SolderingStationApp.Interface;
 namespace FX971_SolderingStationApp
 {
     /// <summary>
-    /// The settings read from DefaultPaths.SettingFilePath, one key=value a line (LogLevel, Locale,
-    /// FileSaveFolder). A missing file or key keeps the default; setting Locale writes the file back.
+    /// The settings read from DefaultPaths.SettingFilePath, one key=value a line (LogLevel, Locale).
+    /// A missing file or key keeps the default; setting Locale writes the file back.
     /// </summary>
     public class ApplicationSettingReaderWriter : IApplicationSetting
     {
@@ -49,9 +49,6 @@ namespace FX971_SolderingStationApp
                             setting.IsSettingLocale = true;
                         }
                         break;
-                    case "FileSaveFolder":
-                        setting.FileSaveFolder = value;
-                        break;
                 }
             }
             return setting;
@@ -64,8 +61,6 @@ namespace FX971_SolderingStationApp
         public SourceLevels LogLevel { get; private set; } = SourceLevels.Information;
 
         public bool IsSettingLocale { get; private set; }
-
-        public string FileSaveFolder { get; private set; } = DefaultPaths.FileSaveFolder;
 
         public ApplicationLocale Locale
         {
@@ -91,7 +86,6 @@ namespace FX971_SolderingStationApp
             {
                 "LogLevel=" + LogLevel,
                 "Locale=" + _locale,
-                "FileSaveFolder=" + FileSaveFolder,
             });
         }
     }

@@ -22,7 +22,7 @@ namespace FX971_SolderingStationApp
         public static string SettingFilePath => Path.Combine(AppDataDirectory, "Setting.ini");
 
         /// <summary>
-        /// File save folder used when the settings file names none.
+        /// Folder the program saves its files in.
         /// </summary>
         public static string FileSaveFolder => Path.Combine(
             Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "FX971_SolderingStationApp");

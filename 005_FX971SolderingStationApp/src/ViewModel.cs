@@ -106,7 +106,9 @@ namespace FX971_SolderingStationApp
             _tokenSource = tokenSource;
             _runTask = Task.Run(() =>
             {
-                // The port is chosen already, so the connection check retries instead of giving up.
+                // The port is chosen already, so this is no port search: the connection check retries
+                // after a communication or id error, and a timeout is a disconnect that ends the run
+                // as NOT_CONNECT.
                 var isPortSearch = false;
                 try
                 {
@@ -128,7 +130,7 @@ namespace FX971_SolderingStationApp
         /// </summary>
         public void CheckFileSaveFolder()
         {
-            Directory.CreateDirectory(_setting.FileSaveFolder);
+            Directory.CreateDirectory(DefaultPaths.FileSaveFolder);
         }
 
         /// <summary>
@@ -147,7 +149,7 @@ namespace FX971_SolderingStationApp
 
         /// <summary>
         /// Searches the ports while the port search dialog is shown (its abort cancels the search),
-        /// then takes the station found, or lets the user choose when more than one was found.
+        /// then lets the user choose among the stations found.
         /// </summary>
         private void SelectPort()
         {
@@ -163,12 +165,6 @@ namespace FX971_SolderingStationApp
             if (devices.Count == 0)
             {
                 MessageBox.Show(Resources.NoStationFound);
-                return;
-            }
-
-            if (devices.Count == 1)
-            {
-                _portName = devices[0].PortName;
                 return;
             }
 

@@ -21,10 +21,5 @@ namespace FX971_SolderingStationApp.Interface
         /// Language of the window; setting it stores the settings.
         /// </summary>
         ApplicationLocale Locale { get; set; }
-
-        /// <summary>
-        /// Folder the parameter files are saved in.
-        /// </summary>
-        string FileSaveFolder { get; }
     }
 }
