@@ -25,10 +25,7 @@ namespace StationMonitor
                 ChannelParameter = channelParameter,
                 ModifyResult = modifyResult,
             };
-            Program.Print(operationStatus, channelParameter, systemParameter, autoCalibration, modifyResult);
-            sensorTemperature.PropertyChanged += (sender, e) => Console.WriteLine(e.PropertyName == "TemperatureList"
-                ? $"TemperatureList={string.Join(",", sensorTemperature.TemperatureList)}"
-                : $"DisplayTemperature={sensorTemperature.DisplayTemperature}");
+            Program.Print(sensorTemperature, operationStatus, channelParameter, systemParameter, autoCalibration, modifyResult);
 
             using (var communicator = DeviceCommunicator.Create(logger, port, 1000))
             {

@@ -20,9 +20,7 @@ namespace StationMonitor
             var systemParameter = new SystemParameterNotifyPropertyChanged();
             var modifyResult = new ModifyResultNotifyPropertyChanged();
             var autoCalibration = new AutoCalibrationNotifyPropertyChanged { ChannelParameter = channelParameter, ModifyResult = modifyResult };
-            Program.Print(operationStatus, channelParameter, systemParameter, autoCalibration, modifyResult);
-            sensorTemperature.PropertyChanged += (sender, e) =>
-                Console.WriteLine($"TemperatureList={string.Join(",", sensorTemperature.TemperatureList)}");
+            Program.Print(sensorTemperature, operationStatus, channelParameter, systemParameter, autoCalibration, modifyResult);
 
             using (var communicator = DeviceCommunicator.Create(logger, port, 1000))
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using FX972_DeviceCommunication;
@@ -21,9 +20,7 @@ namespace StationMonitor
             var systemParameter = new SystemParameterNotifyPropertyChanged();
             var autoCalibration = new AutoCalibrationNotifyPropertyChanged();
             var modifyResult = new ModifyResultNotifyPropertyChanged();
-            Program.Print(operationStatus, channelParameter, systemParameter, autoCalibration, modifyResult);
-            sensorTemperature.PropertyChanged += (sender, e) =>
-                Console.WriteLine($"{e.PropertyName}={string.Join(",", (List<string>)sender.GetType().GetProperty(e.PropertyName).GetValue(sender))}");
+            Program.Print(sensorTemperature, operationStatus, channelParameter, systemParameter, autoCalibration, modifyResult);
 
             using (var communicator = DeviceCommunicator.Create(logger, port, 1000))
             {

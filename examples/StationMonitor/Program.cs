@@ -1,13 +1,16 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
 namespace StationMonitor
 {
     /// <summary>
-    /// The libraries' example: watches a station on a serial port and prints every model property
-    /// change as Name=Value until Enter is pressed.
+    /// The libraries' example: watches a station on a serial port and prints each changed model
+    /// property as Name=Value until Enter is pressed.
     /// </summary>
     public static class Program
     {
@@ -31,14 +34,24 @@ namespace StationMonitor
         }
 
         /// <summary>
-        /// Prints each property change of the model objects as Name=Value.
+        /// Prints a model property as Name=Value (a list as its items joined by commas) when its value
+        /// differs from the one last printed for that object and name; the models notify every set.
         /// </summary>
         public static void Print(params INotifyPropertyChanged[] models)
         {
+            var printed = new Dictionary<(object, string), string>();
             foreach (var model in models)
             {
                 model.PropertyChanged += (sender, e) =>
-                    Console.WriteLine($"{e.PropertyName}={sender.GetType().GetProperty(e.PropertyName)?.GetValue(sender)}");
+                {
+                    var value = sender.GetType().GetProperty(e.PropertyName)?.GetValue(sender);
+                    var text = value is IEnumerable items && !(value is string) ? string.Join(",", items.Cast<object>()) : $"{value}";
+                    if (!printed.TryGetValue((sender, e.PropertyName), out var last) || last != text)
+                    {
+                        printed[(sender, e.PropertyName)] = text;
+                        Console.WriteLine($"{e.PropertyName}={text}");
+                    }
+                };
             }
         }
 

@@ -37,16 +37,14 @@ namespace StationStandIn
             "IsPreset4Enabled=ON",
             "IsPreset5Enabled=ON");
 
+        public override string FirstGrip(string channel) => "G305000000000001";
+
         public override byte[] Answer(Station station, byte command, byte[] sub, byte[] data)
         {
             switch (command << 16 | sub[0] << 8 | sub[1])
             {
                 case 0x540001:
                     return Encoding.ASCII.GetBytes(Station.Text("FX305", 12, false) + station.IndividualId + "1.00");
-                case 0x540002:
-                    return new byte[] { 0x00 };
-                case 0x540003:
-                    return Encoding.ASCII.GetBytes(Station.Text("G305000000000001", 16, false) + " " + "00060");
                 case 0x540202:
                     // Single (00) and List (01) both give the current reading of channel 01.
                     return station.Chunked(Encoding.ASCII.GetBytes(Record(station, "01", "01")), 126);

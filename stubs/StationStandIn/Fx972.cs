@@ -48,6 +48,8 @@ namespace StationStandIn
             "Channel" + c + "SleepTemp=0200C",
             "Channel" + c + "Sw=ON");
 
+        public override string FirstGrip(string channel) => "G972CH" + channel + "00000001";
+
         protected override string Key(string channel, string name) => "Channel" + channel.Substring(1) + name;
 
         public override byte[] Answer(Station station, byte command, byte[] sub, byte[] data)
@@ -59,10 +61,6 @@ namespace StationStandIn
                     // Active channel from the Sys file (ALL/Ch1/Ch2 -> 00/01/02); the station shows (selects) the active one, channel 1 when both are.
                     var active = station.Value("Sys", "ActiveChannel") == "Ch1" ? "01" : station.Value("Sys", "ActiveChannel") == "Ch2" ? "02" : "00";
                     return Encoding.ASCII.GetBytes(Station.Text("FX972", 12, false) + station.IndividualId + "1.00" + "    " + active + (active == "02" ? "02" : "01"));
-                case 0x540002:
-                    return new[] { station.Value("Chn", Key(channel, "Sw")) == "ON" ? (byte)0x00 : (byte)0xFF };
-                case 0x540003:
-                    return Encoding.ASCII.GetBytes(Station.Text("G972CH" + channel + "00000001", 16, false) + " " + "00060");
                 case 0x540202:
                     // FF FF 01: every sensor, in 126-byte blocks; "<sensor> <mode>": that sensor only.
                     var records = Record(station, "01", "01") + Record(station, "02", "01") + Record(station, "03", "02") + Record(station, "04", "02");

@@ -32,6 +32,12 @@ namespace StationStandIn
         internal string Measure = "0350C";
         internal string Leak = "0.10";
         internal string Resistance = "0.50";
+        internal string TipType = "T12-D08";
+        internal string TipSerial = "TIP000000000000000000001";
+        // Per channel ("01"/"02"): the grip id and the status byte typed for it, with the switch
+        // position it was typed at; the model's first grip and the switch give the others.
+        readonly Dictionary<string, string> _grips = new Dictionary<string, string>();
+        readonly Dictionary<string, (byte Code, string Switch)> _channelStates = new Dictionary<string, (byte Code, string Switch)>();
         internal readonly DateTime Started = DateTime.UtcNow;
         byte[] _notice;
         string _error;
@@ -100,6 +106,15 @@ namespace StationStandIn
                         _errorChannel = words.Length > 2 ? words[2] : "00";
                         break;
                     case "state": OperationState = Convert.ToByte(arg, 16); break;
+                    case "channel":
+                        var channel = words.Length > 2 ? words[2] : "01";
+                        _channelStates[channel] = (Convert.ToByte(arg, 16), _model.Switch(this, channel));
+                        break;
+                    case "grip": _grips[words.Length > 2 ? words[2] : "01"] = arg; break;
+                    case "tip":
+                        TipType = arg;
+                        TipSerial = words.Length > 2 ? words[2] : "";
+                        break;
                     default: throw new ArgumentException("unknown line: " + line);
                 }
             }
@@ -204,12 +219,21 @@ namespace StationStandIn
         byte[] CommonAnswer(byte command, byte[] sub, byte[] data)
         {
             var code = command << 16 | sub[0] << 8 | sub[1];
+            var channel = Encoding.ASCII.GetString(data.Take(2).ToArray());
             switch (code)
             {
                 case 0x100000:
                     return new byte[0];
                 case 0x540000:
                     return new[] { OperationState };
+                case 0x540002:
+                    // A typed status, else RUN (00), or OFF (FF) when the channel's switch is off.
+                    if (_channelStates.TryGetValue(channel, out var typed))
+                        return new[] { typed.Code };
+                    return new[] { _model.Switch(this, channel) == "OFF" ? (byte)0xFF : (byte)0x00 };
+                case 0x540003:
+                    var grip = _grips.TryGetValue(channel, out var typedGrip) ? typedGrip : _model.FirstGrip(channel);
+                    return Encoding.ASCII.GetBytes(Text(grip, 16, false) + " " + "00060");
                 case 0x980001:
                     IndividualId = Text(Encoding.ASCII.GetString(data), 16, false);
                     return new byte[0];
@@ -266,7 +290,9 @@ namespace StationStandIn
                     SetValue(name, line.Substring(0, line.IndexOf('=')), line.Substring(line.IndexOf('=') + 1));
                 _putName = null;
                 FollowTempUnit();
-                _model.Stored(this);
+                // A status typed for a channel holds until its switch changes.
+                foreach (var channel in _channelStates.Keys.Where(c => _channelStates[c].Switch != _model.Switch(this, c)).ToList())
+                    _channelStates.Remove(channel);
             }
             return new byte[0];
         }
@@ -373,32 +399,17 @@ namespace StationStandIn
         public abstract string FirstSys { get; }
         public abstract string FirstChn { get; }
 
+        /// <summary>The grip id of a channel until a "grip" line sets another.</summary>
+        public abstract string FirstGrip(string channel);
+
         /// <summary>Reply data for the model's own commands; null for a command it does not know.</summary>
         public abstract byte[] Answer(Station station, byte command, byte[] sub, byte[] data);
 
-        /// <summary>
-        /// The station keeps its Chn temperatures in the Sys file's TempUnit: a value in the other
-        /// unit is converted ("0350C" -> "0662F"; offsets " 010C" -> " 018F", without the 32).
-        /// </summary>
-        public void Stored(Station station)
-        {
-            var unit = station.Value("Sys", "TempUnit");
-            foreach (var line in station.Files["Chn"].Split("\r\n"))
-            {
-                var at = line.IndexOf('=');
-                if (at < 0 || line.Length != at + 6 || !line.EndsWith(unit == "F" ? "C" : "F")
-                    || !int.TryParse(line.Substring(at + 1, 4), out var value))
-                    continue;
-                var isOffset = line[at + 1] == ' ' || line[at + 1] == '-';
-                var shift = isOffset ? 0 : 32;
-                var converted = (int)Math.Round(unit == "F" ? value * 9.0 / 5 + shift : (value - shift) * 5.0 / 9);
-                var text = isOffset ? (converted < 0 ? "-" : " ") + Math.Abs(converted).ToString("000") : converted.ToString("0000");
-                station.SetValue("Chn", line.Substring(0, at), text + unit);
-            }
-        }
-
         /// <summary>The Chn file key of a setting for a channel ("01"/"02").</summary>
         protected virtual string Key(string channel, string name) => name;
+
+        /// <summary>The channel's switch ("ON"/"OFF") in the Chn file; null for a model without one.</summary>
+        public string Switch(Station station, string channel) => station.Value("Chn", Key(channel, "Sw"));
 
         /// <summary>GET / PUT 03 07: the preset is the Chn file's OperatePreset; a PUT also takes that preset's temperature.</summary>
         protected byte[] Preset(Station station, byte command, byte[] data)

@@ -34,6 +34,8 @@ namespace SolderingStation.Tests.FX305
 
                 s.Line.Type("state 11");
                 StationLine.WaitFor(() => s.Status.OperationStatus == OperationStatusCode.STOP);
+                s.Line.Type("channel 10");
+                StationLine.WaitFor(() => s.Status.ChannelStatus == ChannelStatusCode.SLEEP);
                 s.Channel.SetPreset("2");
                 StationLine.WaitFor(() => s.Sensor.DisplayTemperature == "0320C" && s.Sensor.TemperatureList[0] == "0320C");
             }
@@ -118,8 +120,9 @@ namespace SolderingStation.Tests.FX305
                 StationLine.WaitFor(() => s.Modify.TipEarthResistance == "2.00");
 
                 // A grip (or file) notice also refreshes the calibration from what has been reported.
+                s.Line.Type("grip G305000000000002");
                 s.Line.Type("notice 0003");
-                StationLine.WaitFor(() => s.Modify.GripId == "G305000000000001" && s.Modify.TemperatureUpdateInterval == "00060"
+                StationLine.WaitFor(() => s.Modify.GripId == "G305000000000002" && s.Modify.TemperatureUpdateInterval == "00060"
                     && s.AutoCalibration.DisplayState == AutoCalibrationProgressState.FirstJudgmentDisplay);
                 Assert.Equal(361, s.AutoCalibration.MeasurementTemp);
                 Assert.Equal(0, s.AutoCalibration.Offset);

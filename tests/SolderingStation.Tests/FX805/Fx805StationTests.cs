@@ -152,6 +152,7 @@ namespace SolderingStation.Tests.FX805
         [InlineData(new[] { "leak 1.25", "notice 0502" }, "Modify", "LeakVolt", "1.25")]
         [InlineData(new[] { "resistance 2.50", "notice 0503" }, "Modify", "TipEarthResistance", "2.50")]
         [InlineData(new[] { "notice 0003" }, "AutoCalibration", "MeasurementTemp", "350")]
+        [InlineData(new[] { "tip T9 SER9", "notice 0004" }, "Modify", "TipSerialNumber", "SER9")]
         [InlineData(new[] { "notice 0401 Chn" }, "AutoCalibration", "Offset", "0")]
         public void ChangeNoticeReachesTheModel(string[] lines, string model, string property, string expected)
         {

@@ -287,6 +287,14 @@ namespace SolderingStation.Tests.FX972
 
                 s.Line.Type("error none");
                 WaitFor(() => s.Status.Channel1ErrorStatus == ErrorStatus.NONE && s.Status.LastErrorStatus == ErrorStatus.NONE);
+
+                // A channel without a grip keeps its GRIP error until a new status clears it.
+                s.Line.Type("channel 80 02");
+                s.Line.Type("notice 0002 02");
+                WaitFor(() => s.Status.Channel2ErrorStatus == ErrorStatus.GRIP && s.Status.Channel2OperationStatus == ChannelOperationStatusCode.NO_GRIP);
+                s.Line.Type("channel 00 02");
+                s.Line.Type("notice 0002 02");
+                WaitFor(() => s.Status.Channel2ErrorStatus == ErrorStatus.NONE && s.Status.Channel2OperationStatus == ChannelOperationStatusCode.RUN);
             }
         }
 
