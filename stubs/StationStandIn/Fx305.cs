@@ -21,21 +21,7 @@ namespace StationStandIn
             "Password=---",
             "TempUnit=C");
 
-        public override string FirstChn => Lines(
-            "[FX305 Chn]",
-            "SettingTemp=0350C",
-            "TempOffset= 000C",
-            "Preset1=0300C",
-            "Preset2=0320C",
-            "Preset3=0350C",
-            "Preset4=0380C",
-            "Preset5=0400C",
-            "OperatePreset=03",
-            "IsPreset1Enabled=ON",
-            "IsPreset2Enabled=ON",
-            "IsPreset3Enabled=ON",
-            "IsPreset4Enabled=ON",
-            "IsPreset5Enabled=ON");
+        public override string FirstChn => OneChannelChn("FX305");
 
         public override string FirstGrip(string channel) => "G305000000000001";
 

@@ -430,5 +430,22 @@ namespace StationStandIn
             => code + Station.Text(station.Value("Chn", Key(channel, "SettingTemp")), 5, true);
 
         protected static string Lines(params string[] lines) => string.Join("\r\n", lines) + "\r\n";
+
+        /// <summary>The first Chn file of a one-channel model (FX305, FX805).</summary>
+        protected static string OneChannelChn(string model) => Lines(
+            "[" + model + " Chn]",
+            "SettingTemp=0350C",
+            "TempOffset= 000C",
+            "Preset1=0300C",
+            "Preset2=0320C",
+            "Preset3=0350C",
+            "Preset4=0380C",
+            "Preset5=0400C",
+            "OperatePreset=03",
+            "IsPreset1Enabled=ON",
+            "IsPreset2Enabled=ON",
+            "IsPreset3Enabled=ON",
+            "IsPreset4Enabled=ON",
+            "IsPreset5Enabled=ON");
     }
 }

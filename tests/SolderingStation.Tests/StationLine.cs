@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
 using StationStandIn;
 using Xunit;
 
@@ -55,6 +56,21 @@ namespace SolderingStation.Tests
             while (!condition() && watch.Elapsed.TotalSeconds < seconds)
                 Thread.Sleep(50);
             Assert.True(condition(), $"condition not met in {seconds} s");
+        }
+
+        /// <summary>Cancels a MainProc run on this line, waits for it to end, then closes the host's port and the line.</summary>
+        public void Stop(CancellationTokenSource tokenSource, Task run, IDisposable communicator)
+        {
+            tokenSource.Cancel();
+            try
+            {
+                run.Wait(5000);
+            }
+            catch (AggregateException)
+            {
+            }
+            communicator.Dispose();
+            Dispose();
         }
 
         public void Dispose()

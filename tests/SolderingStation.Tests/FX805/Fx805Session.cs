@@ -48,18 +48,6 @@ namespace SolderingStation.Tests.FX805
             return this;
         }
 
-        public void Dispose()
-        {
-            TokenSource.Cancel();
-            try
-            {
-                Running.Wait(5000);
-            }
-            catch (AggregateException)
-            {
-            }
-            _communicator.Dispose();
-            Line.Dispose();
-        }
+        public void Dispose() => Line.Stop(TokenSource, Running, _communicator);
     }
 }

@@ -47,19 +47,7 @@ namespace SolderingStation.Tests.FX972
                 WaitFor(() => Status.LastErrorStatus == ErrorStatus.NONE && Sensor.Channel2TemperatureList != null);
             }
 
-            public void Dispose()
-            {
-                _tokenSource.Cancel();
-                try
-                {
-                    _run.Wait(5000);
-                }
-                catch (AggregateException)
-                {
-                }
-                _communicator.Dispose();
-                Line.Dispose();
-            }
+            public void Dispose() => Line.Stop(_tokenSource, _run, _communicator);
         }
 
         private static void WaitFor(Func<bool> condition, int seconds = 15) => StationLine.WaitFor(condition, seconds);
