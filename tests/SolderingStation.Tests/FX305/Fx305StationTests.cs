@@ -73,6 +73,10 @@ namespace SolderingStation.Tests.FX305
                 StationLine.WaitFor(() => s.Channel.TempOffset == 30 && !s.Channel.IsPreset2Enabled);
                 s.Line.Type("notice 0401 Sys");
                 StationLine.WaitFor(() => s.System.SolderTypeParam == SolderType.Sn_Bi && s.System.Password == "CAB");
+                // The poll goes on to write the file's unit and the highest temperature; a new
+                // temperature list comes after, so wait for it before the unit is changed here.
+                var temperatures = s.Sensor.TemperatureList;
+                StationLine.WaitFor(() => s.Sensor.TemperatureList != temperatures);
 
                 s.System.TempUnit = TempUnit.F;
                 s.System.SetTempMode(s.System);

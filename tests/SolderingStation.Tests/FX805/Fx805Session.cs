@@ -4,6 +4,7 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using FX805_DeviceCommunication;
+using FX805_DeviceCommunication.CodeDefinitions;
 using FX805_DeviceCommunication.NotifyPropertyChanged;
 using Xunit;
 
@@ -41,10 +42,13 @@ namespace SolderingStation.Tests.FX805
             Running = Task.Run(() => mainProc.Run(TokenSource, TokenSource.Token, ref IsPortSearch));
         }
 
-        /// <summary>Waits until the handshake has filled the models and the poll has read temperatures and tip.</summary>
+        /// <summary>
+        /// Waits until the handshake has filled the models and the first poll has ended: a good poll
+        /// sets LastErrorStatus to NONE last, after the temperatures and the tip.
+        /// </summary>
         public Fx805Session Connected()
         {
-            StationLine.WaitFor(() => Status.Id != null && Sensor.TemperatureList.Count > 0 && Modify.TipType != null);
+            StationLine.WaitFor(() => Status.LastErrorStatus == ErrorStatus.NONE);
             return this;
         }
 

@@ -43,8 +43,9 @@ namespace SolderingStation.Tests.FX972
                     var isPortSearch = false;
                     mainProc.Run(_tokenSource, _tokenSource.Token, ref isPortSearch);
                 });
-                // The first good tick: settings loaded, both grips and temperatures read.
-                WaitFor(() => Status.LastErrorStatus == ErrorStatus.NONE && Sensor.Channel2TemperatureList != null);
+                // The end of the first good tick (settings loaded, both grips and temperatures read): it
+                // sets the overall error to NONE, then channel 1's, then channel 2's last.
+                WaitFor(() => Status.Channel2ErrorStatus == ErrorStatus.NONE);
             }
 
             public void Dispose() => Line.Stop(_tokenSource, _run, _communicator);
