@@ -44,11 +44,12 @@ namespace SolderingStation.Tests.FX805
 
         /// <summary>
         /// Waits until the handshake has filled the models and the first poll has ended: a good poll
-        /// sets LastErrorStatus to NONE last, after the temperatures and the tip.
+        /// sets LastErrorStatus to NONE last, after the temperatures and the tip. Beside a build this
+        /// takes up to 10 s, so the wait is as long as the FX305 session's.
         /// </summary>
         public Fx805Session Connected()
         {
-            StationLine.WaitFor(() => Status.LastErrorStatus == ErrorStatus.NONE);
+            StationLine.WaitFor(() => Status.LastErrorStatus == ErrorStatus.NONE, 20);
             return this;
         }
 
