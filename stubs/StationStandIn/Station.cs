@@ -65,8 +65,8 @@ namespace StationStandIn
             Files["Chn"] = _model.FirstChn;
             _port = new SerialPort(portName, 115200, Parity.None, 8, StopBits.One)
             {
+                // No ReadTimeout: a read whose timeout ends just as bytes arrive loses those bytes.
                 Handshake = Handshake.None,
-                ReadTimeout = 200,
             };
         }
 
@@ -123,8 +123,9 @@ namespace StationStandIn
         public void Dispose()
         {
             _stop = true;
-            _thread?.Join();
+            // Closing the port ends the read that Serve waits in.
             _port.Dispose();
+            _thread?.Join();
         }
 
         void Serve()
@@ -143,10 +144,7 @@ namespace StationStandIn
                     }
                     _port.Write(reply, 0, reply.Length);
                 }
-                catch (TimeoutException)
-                {
-                }
-                catch (Exception e) when (e is IOException || e is InvalidOperationException)
+                catch (Exception e) when (_stop || e is IOException || e is InvalidOperationException)
                 {
                     if (!_stop)
                         Console.Error.WriteLine("stand-in: " + e.Message);
@@ -170,15 +168,7 @@ namespace StationStandIn
             var bytes = new byte[count];
             // A started frame waits for its remaining bytes until the station stops.
             for (var read = 0; read < count;)
-            {
-                try
-                {
-                    read += _port.Read(bytes, read, count - read);
-                }
-                catch (TimeoutException) when (!_stop)
-                {
-                }
-            }
+                read += _port.Read(bytes, read, count - read);
             return bytes;
         }
 
