@@ -798,9 +798,9 @@ namespace FX972_DeviceCommunication
                     }
                 }
             }
-            // Converted with channelParameter.TempUnit rather than the tempUnit argument. If the
-            // key never appeared, the string here is still null.
-            var tempValue = GetTemperatureValue(ch1SleepTempString, channelParameter.TempUnit);
+            // Converted with the tempUnit argument, as every other temperature. If the key never
+            // appeared, the string here is still null.
+            var tempValue = GetTemperatureValue(ch1SleepTempString, tempUnit);
             if (tempValue >= channelParameter.SleepTempMin
                  &&
                  tempValue <= channelParameter.SleepTempMax)
@@ -812,7 +812,7 @@ namespace FX972_DeviceCommunication
                 throw new Exception();
             }
 
-            tempValue = GetTemperatureValue(ch2SleepTempString, channelParameter.TempUnit);
+            tempValue = GetTemperatureValue(ch2SleepTempString, tempUnit);
             if (tempValue >= channelParameter.SleepTempMin
                  &&
                  tempValue <= channelParameter.SleepTempMax)

@@ -758,12 +758,14 @@ namespace FX972_DeviceCommunication
 
             _systemParameter.ActiveChannel = result.ActiveChannel;
             // Active channel "00" means both channels. The flags are only ever set to true here
-            // and never cleared, unlike SetActiveChannel.
-            if (_systemParameter.ActiveChannel == "00" || _systemParameter.ActiveChannel == "01")
+            // and never cleared, unlike SetActiveChannel; a channel that is OFF stays inactive.
+            if ((_systemParameter.ActiveChannel == "00" || _systemParameter.ActiveChannel == "01")
+                && _operationStatus.Channel1OperationStatus != ChannelOperationStatusCode.OFF)
             {
                 _systemParameter.IsActiveChannel1 = true;
             }
-            if (_systemParameter.ActiveChannel == "00" || _systemParameter.ActiveChannel == "02")
+            if ((_systemParameter.ActiveChannel == "00" || _systemParameter.ActiveChannel == "02")
+                && _operationStatus.Channel2OperationStatus != ChannelOperationStatusCode.OFF)
             {
                 _systemParameter.IsActiveChannel2 = true;
             }
@@ -975,16 +977,15 @@ namespace FX972_DeviceCommunication
 
             // A channel counts as in sensor error when its last reading for a monitored sensor
             // starts with 'B'. Sensor 1 is checked whenever the grip sensor count is not 0, sensor
-            // 2 only when it is 2. The last entry of each list is indexed directly, so an empty
-            // list for a checked sensor throws here.
-            var isChannel1Error = ((_operationStatus.Channel1GripSensor != 0 &&
+            // 2 only when it is 2. A monitored sensor without a reading is no error.
+            var isChannel1Error = ((_operationStatus.Channel1GripSensor != 0 && temperatureList.Count > 0 &&
                                    temperatureList[temperatureList.Count - 1][0] == 'B') ||
-                        (_operationStatus.Channel1GripSensor == 2 &&
+                        (_operationStatus.Channel1GripSensor == 2 && sensor2TemperatureList.Count > 0 &&
                          sensor2TemperatureList[sensor2TemperatureList.Count - 1][0] == 'B'));
 
-            var isChannel2Error = ((_operationStatus.Channel2GripSensor != 0 &&
+            var isChannel2Error = ((_operationStatus.Channel2GripSensor != 0 && channel2TemperatureList.Count > 0 &&
                          channel2TemperatureList[channel2TemperatureList.Count - 1][0] == 'B') ||
-                        (_operationStatus.Channel2GripSensor == 2 &&
+                        (_operationStatus.Channel2GripSensor == 2 && sensor2Channel2TemperatureList.Count > 0 &&
                          sensor2Channel2TemperatureList[sensor2Channel2TemperatureList.Count - 1][0] == 'B'));
 
             if (isChannel1Error)

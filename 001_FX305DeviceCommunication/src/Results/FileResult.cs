@@ -40,7 +40,8 @@ namespace FX305_DeviceCommunication.Results
             if (BitConverter.IsLittleEndian)
                 Array.Reverse(temp);
 
-            DataLength = BitConverter.ToInt32(temp, 0);
+            // A further block of fewer than four bytes holds no size.
+            DataLength = temp.Length < 4 ? 0 : BitConverter.ToInt32(temp, 0);
             // The whole data part is decoded as ASCII, including the four length bytes at its
             // start.
             DataText = GetString(DataBytes);

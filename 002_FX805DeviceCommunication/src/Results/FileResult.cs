@@ -34,7 +34,8 @@ namespace FX805_DeviceCommunication.Results
                 Array.Reverse(lengthByte);
             }
 
-            DataLength = BitConverter.ToInt32(lengthByte, 0);
+            // A further block of fewer than four bytes holds no size.
+            DataLength = lengthByte.Length < 4 ? 0 : BitConverter.ToInt32(lengthByte, 0);
 
             // DataText holds the whole payload, the four length bytes included.
             DataText = GetString(DataBytes);

@@ -24,7 +24,8 @@ namespace FX972_DeviceCommunication.Results
             if(BitConverter.IsLittleEndian)
                 Array.Reverse(byteDataLength);
             
-            DataLength = BitConverter.ToInt32(byteDataLength, 0);
+            // A further block of fewer than four bytes holds no size.
+            DataLength = byteDataLength.Length < 4 ? 0 : BitConverter.ToInt32(byteDataLength, 0);
             // DataText decodes all data bytes, so the four length bytes are included at its start.
             DataText = GetString(DataBytes);
 

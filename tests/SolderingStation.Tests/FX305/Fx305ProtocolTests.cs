@@ -94,14 +94,14 @@ namespace SolderingStation.Tests.FX305
         [Fact]
         public void AdapterMovesAWholeFileIn128CharacterBlocks()
         {
-            var text = new string('a', 128) + new string('b', 128) + "cccc";
-            // A file read: the first reply carries D = 4 + 260 = 0x108 and the first block, each
-            // further reply the next block.
+            var text = new string('a', 128) + new string('b', 128) + "cc";
+            // A file read: the first reply carries D = 4 + 258 = 0x106 and the first block, each
+            // further reply the next block; the last is shorter than the 4 size bytes.
             var blocks = new Queue<byte[]>(new[]
             {
-                new byte[] { 0, 0, 1, 8 }.Concat(Encoding.ASCII.GetBytes(text.Substring(0, 128))).ToArray(),
+                new byte[] { 0, 0, 1, 6 }.Concat(Encoding.ASCII.GetBytes(text.Substring(0, 128))).ToArray(),
                 Encoding.ASCII.GetBytes(text.Substring(128, 128)),
-                Encoding.ASCII.GetBytes("cccc"),
+                Encoding.ASCII.GetBytes("cc"),
             });
             var sent = new List<string>();
             var station = FakeStation.Create((name, args) =>
@@ -115,9 +115,9 @@ namespace SolderingStation.Tests.FX305
             });
             var adapter = FxCommunicatorAdapter.Create(station, Quiet);
 
-            Assert.Equal("\0\0\u0001\u0008" + text, adapter.GetFileAllText(FileTypeCode.Sys));
+            Assert.Equal("\0\0\u0001\u0006" + text, adapter.GetFileAllText(FileTypeCode.Sys));
             adapter.PutFileAllText(text, FileTypeCode.Sys);
-            Assert.Equal(new[] { "260:" + new string('a', 128), "0:" + new string('b', 128), "0:cccc" }, sent);
+            Assert.Equal(new[] { "258:" + new string('a', 128), "0:" + new string('b', 128), "0:cc" }, sent);
         }
 
         [Theory]

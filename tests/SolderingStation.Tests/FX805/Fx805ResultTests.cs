@@ -7,7 +7,8 @@ using Xunit;
 namespace SolderingStation.Tests.FX805
 {
     /// <summary>
-    /// The reply rules where FX805 differs from FX305: its error table and its empty sensor reply.
+    /// The reply rules where FX805 differs from FX305: its error table and its empty sensor reply;
+    /// a file's short last block.
     /// </summary>
     public class Fx805ResultTests
     {
@@ -34,6 +35,13 @@ namespace SolderingStation.Tests.FX805
         {
             // MainProc keeps the previous temperatures on an empty list; a null list threw each poll.
             Assert.Empty(SensorTemperatureResult.Create(Reply(subStatus, new byte[0])).SensorTemperatureList);
+        }
+
+        [Fact]
+        public void FurtherFileBlockShorterThanTheSizeIsText()
+        {
+            // The last block of a 130-character file: 2 characters, fewer than the first block's 4 size bytes.
+            Assert.Equal("\r\n", FileResult.Create(Reply(0x00, Encoding.ASCII.GetBytes("\r\n"))).DataText);
         }
     }
 }

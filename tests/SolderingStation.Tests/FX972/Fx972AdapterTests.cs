@@ -92,5 +92,20 @@ namespace SolderingStation.Tests.FX972
             Assert.Equal(records, result.Select(r => r.Item1 + r.Item2));
             Assert.All(line.Requests, r => Assert.Equal(new byte[] { 0x54, 0x02, 0x02, 0xFF, 0xFF, 0x01 }, r));
         }
+
+        [Fact]
+        public void FileReadJoinsALastBlockShorterThanTheSize()
+        {
+            // 130 characters: the second reply holds the last 2, fewer than the first reply's 4 size bytes.
+            var text = new string('a', 128) + "\r\n";
+            var replies = new Queue<byte[]>(new[]
+            {
+                new byte[] { 0, 0, 0, 4 + 130 }.Concat(Encoding.ASCII.GetBytes(text.Substring(0, 128))).ToArray(),
+                Encoding.ASCII.GetBytes("\r\n"),
+            });
+            var line = new ScriptedLine(request => Tuple.Create((byte)0x00, replies.Dequeue()));
+
+            Assert.Equal(text, Adapter(line).GetFileAllText(FileTypeCode.Sys).Substring(4));
+        }
     }
 }

@@ -4,10 +4,12 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using FX972_DeviceCommunication;
 using FX972_DeviceCommunication.CodeDefinitions;
+using FX972_DeviceCommunication.Interface;
 using FX972_DeviceCommunication.NotifyPropertyChanged;
 using Xunit;
 
@@ -33,11 +35,12 @@ namespace SolderingStation.Tests.FX972
             private readonly CancellationTokenSource _tokenSource = new CancellationTokenSource();
             private readonly Task _run;
 
-            public Session()
+            public Session(bool withoutChannel1Readings = false)
             {
                 var logger = LoggerGetter.Get(Path.Combine(Path.GetTempPath(), "fx972-station-tests.log"), SourceLevels.Warning);
                 _communicator = DeviceCommunicator.Create(logger, Line.HostPort, 1000);
-                var mainProc = MainProc.Create(new FxCommunicator(_communicator), logger, Sensor, Status, Channel, System, AutoCalibration, Modify);
+                IDeviceCommunicator line = withoutChannel1Readings ? new WithoutChannel1Readings(_communicator) : _communicator;
+                var mainProc = MainProc.Create(new FxCommunicator(line), logger, Sensor, Status, Channel, System, AutoCalibration, Modify);
                 _run = Task.Run(() =>
                 {
                     var isPortSearch = false;
@@ -49,6 +52,37 @@ namespace SolderingStation.Tests.FX972
             }
 
             public void Dispose() => Line.Stop(_tokenSource, _run, _communicator);
+        }
+
+        /// <summary>The station's replies, less channel 1's readings (sensor codes 01, 02) in the all-sensor reply.</summary>
+        private sealed class WithoutChannel1Readings : IDeviceCommunicator
+        {
+            private readonly IDeviceCommunicator _line;
+            private bool _isSensorRead;
+
+            public WithoutChannel1Readings(IDeviceCommunicator line) { _line = line; }
+
+            public void SendCmd(byte[] commandCode, byte[] subCommand, byte[] dataBytes)
+            {
+                _isSensorRead = subCommand[0] == 0x02 && subCommand[1] == 0x02;
+                _line.SendCmd(commandCode, subCommand, dataBytes);
+            }
+
+            public byte[] GetResponse()
+            {
+                var reply = _line.GetResponse();
+                if (!_isSensorRead)
+                    return reply;
+                // STX, command, sub-command, LEN, two statuses, the 4-byte size, 7-byte records, BCC, ETX.
+                var records = Encoding.ASCII.GetString(reply, 11, reply.Length - 13);
+                var kept = string.Concat(Enumerable.Range(0, records.Length / 7).Select(i => records.Substring(i * 7, 7))
+                    .Where(record => !record.StartsWith("01") && !record.StartsWith("02")));
+                var body = reply.Skip(1).Take(3).Concat(new[] { (byte)(6 + kept.Length), reply[5], reply[6], (byte)0, (byte)0, (byte)0, (byte)(4 + kept.Length) })
+                    .Concat(Encoding.ASCII.GetBytes(kept)).ToArray();
+                return new byte[] { 0x02 }.Concat(body).Concat(new[] { CheckSumCalculator.Calculate(body), (byte)0x03 }).ToArray();
+            }
+
+            public void Dispose() => _line.Dispose();
         }
 
         private static void WaitFor(Func<bool> condition, int seconds = 15) => StationLine.WaitFor(condition, seconds);
@@ -94,6 +128,18 @@ namespace SolderingStation.Tests.FX972
                 // The poll keeps following the station's operation state.
                 s.Line.Type("state 00");
                 WaitFor(() => s.Status.OperationStatus == OperationStatusCode.SHUT_OFF);
+            }
+        }
+
+        [Fact]
+        public void AGripChannelWithoutAReadingIsNoSensorError()
+        {
+            // The session waits for the end of a good tick, which then comes without channel 1's reading.
+            using (var s = new Session(withoutChannel1Readings: true))
+            {
+                Assert.Equal(1, s.Status.Channel1GripSensor);
+                Assert.Empty(s.Sensor.TemperatureList);
+                Assert.Equal(new[] { "0320C" }, s.Sensor.Channel2TemperatureList);
             }
         }
 
@@ -159,6 +205,10 @@ namespace SolderingStation.Tests.FX972
                 WaitFor(() => !s.Channel.Channel2Sw && s.Channel.Channel1Sw
                     && s.Status.Channel2OperationStatus == ChannelOperationStatusCode.OFF
                     && s.Status.Channel1OperationStatus == ChannelOperationStatusCode.RUN);
+                // The next tick's temperatures come after its ID check, which leaves the OFF channel inactive.
+                var temperatures = s.Sensor.TemperatureList;
+                WaitFor(() => s.Sensor.TemperatureList != temperatures);
+                Assert.Equal(new[] { true, false }, new[] { s.System.IsActiveChannel1, s.System.IsActiveChannel2 });
             }
         }
 

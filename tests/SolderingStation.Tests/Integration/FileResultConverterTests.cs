@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 using IntegrationDeviceCommunication;
 using IntegrationDeviceCommunication.CodeDefinitions;
 using IntegrationDeviceCommunication.Interface;
@@ -72,6 +73,25 @@ namespace SolderingStation.Tests.Integration
                 Assert.Equal(channel.IsPreset2Enabled, readBack.IsPreset2Enabled);
                 Assert.Equal(channel.SettingTemp, readBack.SettingTemp);
             }
+        }
+
+        [Fact]
+        public void ReadJoinsALastBlockShorterThanTheSize()
+        {
+            // 130 characters: the second reply holds the last 2, fewer than the first reply's 4 size bytes.
+            var text = new string('a', 128) + "\r\n";
+            var replies = new Queue<byte[]>(new[]
+            {
+                new byte[] { 0, 0, 0, 4 + 130 }.Concat(Encoding.ASCII.GetBytes(text.Substring(0, 128))).ToArray(),
+                Encoding.ASCII.GetBytes("\r\n"),
+            });
+            Func<FileTypeCode, FileResult> getFile = code =>
+            {
+                var data = replies.Dequeue();
+                return FileResult.Create(new byte[] { 0x02, 0x55, 0x04, 0x01, (byte)(data.Length + 2), 0x00, 0x00 }.Concat(data).Concat(new byte[] { 0x00, 0x03 }).ToArray());
+            };
+
+            Assert.Equal(text, FileResultConverter.FileResultConver(getFile, FileTypeCode.Sys).Substring(4));
         }
 
         static Dictionary<string, string> KeysOf(Type type) => type.GetProperties().ToDictionary(p => p.Name, p => p.Name);
