@@ -15,16 +15,16 @@ namespace FX305_DeviceCommunication
         /// <param name="values">行データ配列の一覧</param>
         public static void WriteLine(string filePath, IEnumerable<IEnumerable<string>> values)
         {
-            var sb = new List<string>();
+            var lines = new List<string>();
 
             // All rows are built before the single append, so an exception while building writes
             // nothing.
             foreach (var value in values)
             {
-                sb.Add(string.Join(",", value.Select(ToCsvValue).ToArray()));
+                lines.Add(string.Join(",", value.Select(ToCsvValue).ToArray()));
             }
 
-            File.AppendAllLines(filePath, sb, Encoding.GetEncoding("UTF-8"));
+            File.AppendAllLines(filePath, lines, Encoding.GetEncoding("UTF-8"));
         }
         
         /// <summary>

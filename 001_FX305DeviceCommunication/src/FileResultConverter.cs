@@ -62,7 +62,7 @@ namespace FX305_DeviceCommunication
                 {
                     // Only the three-digit forms "050", "075" and "100" are accepted; the leading
                     // zero is dropped when stored, and the write methods put it back.
-                    switch (settingData[1].Substring(0, settingData[1].Length))
+                    switch (settingData[1])
                     {
                         case "050":
                             systemParameter.SolderPotSizeParam = "50";
@@ -88,10 +88,10 @@ namespace FX305_DeviceCommunication
                     // ten and pad back to three digits.
                     if (settingData[1].Length == 3)
                     {
-                        var intTemp = int.Parse(settingData[1].Substring(0, settingData[1].Length));
-                        if (intTemp > 0 && intTemp < 1000)
+                        var lifeTimerValue = int.Parse(settingData[1]);
+                        if (lifeTimerValue > 0 && lifeTimerValue < 1000)
                         {
-                            systemParameter.LifeTimerTime = intTemp * 10;
+                            systemParameter.LifeTimerTime = lifeTimerValue * 10;
                         }
                         else
                         {
@@ -208,7 +208,6 @@ namespace FX305_DeviceCommunication
             var value = string.Empty;
             var compareStr = string.Empty;
             var outPutParameter = systemParameter.OutPutParameter;
-            var tempUnit = systemParameter.TempUnit;
 
             key = outPutParameter["SolderTypeParam"];
             value = systemParameter.SolderTypeParam.ToString();
@@ -292,7 +291,6 @@ namespace FX305_DeviceCommunication
             var value = string.Empty;
             var compareStr = string.Empty;
             var outPutParameter = systemParameter.OutPutParameter;
-            var tempUnit = systemParameter.TempUnit;
 
             key = outPutParameter["SolderTypeParam"];
             value = systemParameter.SolderTypeParam.ToString();
@@ -471,13 +469,13 @@ namespace FX305_DeviceCommunication
                 {
                     // Any integer from 0 to 5 is accepted; int.Parse throws on text that is not a
                     // number.
-                    var temp = int.Parse(settingData[1].Substring(0, settingData[1].Length));
-                    if (temp > 5 || temp < 0)
+                    var operatePreset = int.Parse(settingData[1]);
+                    if (operatePreset > 5 || operatePreset < 0)
                     {
                         throw new Exception();
                     }
 
-                    channelParameter.OperatePreset = temp;
+                    channelParameter.OperatePreset = operatePreset;
                 }
                 else if (settingData[0] == outPutParameter["IsPreset1Enabled"])
                 {
@@ -672,10 +670,9 @@ namespace FX305_DeviceCommunication
             var targetIndex = key.Length + fileData.IndexOf(key);
             // Measures from the value start to the next CR LF, so "050" gives a length of 3 and
             // only the value is removed.
-            var removeLenth = fileData.Substring(targetIndex).IndexOf("\r\n");
-            fileData = fileData.Remove(targetIndex, removeLenth);
-            var result = fileData.Insert(targetIndex, overwriteStr);
-            return result;
+            var removeLength = fileData.Substring(targetIndex).IndexOf("\r\n");
+            fileData = fileData.Remove(targetIndex, removeLength);
+            return fileData.Insert(targetIndex, overwriteStr);
         }
 
         private static int GetTemperatureValue(
@@ -689,7 +686,7 @@ namespace FX305_DeviceCommunication
         {
             // Accepts both the ON/OFF and Lock/Unlock forms, the match is case-sensitive, and
             // anything else throws.
-            switch (stringValue.Substring(0, stringValue.Length))
+            switch (stringValue)
             {
                 case "ON":
                 case "Lock":

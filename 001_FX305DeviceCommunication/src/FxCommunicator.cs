@@ -1,7 +1,6 @@
 using FX305_DeviceCommunication.CodeDefinitions;
 using FX305_DeviceCommunication.Interface;
 using FX305_DeviceCommunication.Results;
-using StatusResult = FX305_DeviceCommunication.Results.StatusResult;
 using System.Text;
 using System.Linq;
 
@@ -37,52 +36,52 @@ namespace FX305_DeviceCommunication
 
         public StatusResult CheckStatus()
         {
-            var systemCommand = new byte[] { 0x00, 0x00 };
+            var subCommand = new byte[] { 0x00, 0x00 };
             var dataBytes = new byte[] { };
-            return StatusResult.Create(SendReceive(FxCommandCode.NOP, systemCommand, dataBytes));
+            return StatusResult.Create(SendReceive(FxCommandCode.NOP, subCommand, dataBytes));
         }
 
         public OperationStatusResult GetOperationStatus()
         {
-            var systemCommand = new byte[] { 0x00, 0x00 };
+            var subCommand = new byte[] { 0x00, 0x00 };
             var dataBytes = new byte[] { };
-            return OperationStatusResult.Create(SendReceive(FxCommandCode.GET, systemCommand, dataBytes));
+            return OperationStatusResult.Create(SendReceive(FxCommandCode.GET, subCommand, dataBytes));
         }
 
         public IdResult GetId()
         {
-            var systemCommand = new byte[] { 0x00, 0x01 };
+            var subCommand = new byte[] { 0x00, 0x01 };
             var dataBytes = new byte[] { };
-            return IdResult.Create(SendReceive(FxCommandCode.GET, systemCommand, dataBytes));
+            return IdResult.Create(SendReceive(FxCommandCode.GET, subCommand, dataBytes));
         }
 
         public StatusResult PutId(string id)
         {
-            var systemCommand = new byte[] { 0x00, 0x01 };
+            var subCommand = new byte[] { 0x00, 0x01 };
             // The ID field is padded with spaces to 16 characters. A longer ID is sent unpadded at
             // its full length.
             var dataBytes = Encoding.ASCII.GetBytes(id.PadRight(16,' '));
-            return StatusResult.Create(SendReceive(FxCommandCode.PUT, systemCommand, dataBytes));
+            return StatusResult.Create(SendReceive(FxCommandCode.PUT, subCommand, dataBytes));
         }
 
         public ChannelStatusResult GetChannelStatus()
         {
-            var systemCommand = new byte[] { 0x00, 0x02 };
+            var subCommand = new byte[] { 0x00, 0x02 };
             // The ASCII "01" is sent as channel data on channel-scoped requests.
             var dataBytes = Encoding.ASCII.GetBytes("01");
-            return ChannelStatusResult.Create(SendReceive(FxCommandCode.GET, systemCommand, dataBytes));
+            return ChannelStatusResult.Create(SendReceive(FxCommandCode.GET, subCommand, dataBytes));
         }
 
         public GripIdResult GetGripId()
         {
-            var systemCommand = new byte[] { 0x00, 0x03 };
+            var subCommand = new byte[] { 0x00, 0x03 };
             var dataBytes = Encoding.ASCII.GetBytes("01");
-            return GripIdResult.Create(SendReceive(FxCommandCode.GET, systemCommand, dataBytes));
+            return GripIdResult.Create(SendReceive(FxCommandCode.GET, subCommand, dataBytes));
         }
 
         public SensorTemperatureResult GetSensorTemperature(SensorTemperatureGetMode mode)
         {
-            var systemCommand = new byte[] { 0x02, 0x02 };
+            var subCommand = new byte[] { 0x02, 0x02 };
             // Only Single and List are handled. Any other enum value leaves this null and the
             // Concat below throws.
             byte[] modebyteArray = null;
@@ -97,38 +96,38 @@ namespace FX305_DeviceCommunication
             }
             // Data is channel "01" followed by one raw mode byte, e.g. List gives 0x30 0x31 0x01.
             var dataBytes = Encoding.ASCII.GetBytes("01").Concat(modebyteArray).ToArray();
-            return SensorTemperatureResult.Create(SendReceive(FxCommandCode.GET, systemCommand, dataBytes));
+            return SensorTemperatureResult.Create(SendReceive(FxCommandCode.GET, subCommand, dataBytes));
         }
 
         public OperationPresetResult GetOperationPreset()
         {
-            var systemCommand = new byte[] { 0x03, 0x07 };
+            var subCommand = new byte[] { 0x03, 0x07 };
             var dataBytes = Encoding.ASCII.GetBytes("01");
-            return OperationPresetResult.Create(SendReceive(FxCommandCode.GET, systemCommand, dataBytes));
+            return OperationPresetResult.Create(SendReceive(FxCommandCode.GET, subCommand, dataBytes));
         }
 
         public StatusResult PutOperationPreset(string presetNum)
         {
-            var systemCommand = new byte[] { 0x03, 0x07 };
+            var subCommand = new byte[] { 0x03, 0x07 };
             // The preset number is left-padded to two digits, so "3" is sent as "0103" after the
             // channel.
             var dataBytes = Encoding.ASCII.GetBytes("01" + presetNum.PadLeft(2, '0'));
-            return StatusResult.Create(SendReceive(FxCommandCode.PUT, systemCommand, dataBytes));
+            return StatusResult.Create(SendReceive(FxCommandCode.PUT, subCommand, dataBytes));
         }
 
         public FileResult GetFile(FileTypeCode fileType)
         {
-            var systemCommand = new byte[] { 0x04, 0x01 };
+            var subCommand = new byte[] { 0x04, 0x01 };
             // The file type is sent as its enum name in ASCII, followed by two zero bytes.
             var dataBytes = Encoding.ASCII.GetBytes(fileType.ToString()).Concat(new byte[]{ 0x00, 0x00 }).ToArray();
-            return FileResult.Create(SendReceive(FxCommandCode.GET, systemCommand, dataBytes));
+            return FileResult.Create(SendReceive(FxCommandCode.GET, subCommand, dataBytes));
         }
 
         public StatusResult PutFile(string fileData,FileTypeCode fileType,int fileSize)
         {
-            var systemCommand = new byte[] { 0x04, 0x01 };
+            var subCommand = new byte[] { 0x04, 0x01 };
             var dataBytes = Encoding.ASCII.GetBytes(fileType.ToString());
-            var launguage = Encoding.ASCII.GetBytes(fileData);
+            var fileBytes = Encoding.ASCII.GetBytes(fileData);
 
             // A zero size means the size field is left out entirely, not sent as zero.
             if (fileSize != 0)
@@ -141,48 +140,48 @@ namespace FX305_DeviceCommunication
                     System.Array.Reverse(dataSizeByte);
                 }
                 // Layout is type name, 0x00, 4-byte size, then the file text.
-                dataBytes = dataBytes.Concat(new byte[] { 0x00 }).Concat(dataSizeByte).Concat(launguage).ToArray();
+                dataBytes = dataBytes.Concat(new byte[] { 0x00 }).Concat(dataSizeByte).Concat(fileBytes).ToArray();
             }
             else
             {
-                dataBytes = dataBytes.Concat(new byte[] { 0x00 }).Concat(launguage).ToArray();
+                dataBytes = dataBytes.Concat(new byte[] { 0x00 }).Concat(fileBytes).ToArray();
             }
-            return StatusResult.Create(SendReceive(FxCommandCode.PUT, systemCommand, dataBytes));
+            return StatusResult.Create(SendReceive(FxCommandCode.PUT, subCommand, dataBytes));
         }
 
         public MeasurementTemperatureResult GetMeasurementTemperature()
         {
-            var systemCommand = new byte[] { 0x05, 0x01 };
+            var subCommand = new byte[] { 0x05, 0x01 };
             var dataBytes = new byte[] { };
-            return MeasurementTemperatureResult.Create(SendReceive(FxCommandCode.GET, systemCommand, dataBytes));
+            return MeasurementTemperatureResult.Create(SendReceive(FxCommandCode.GET, subCommand, dataBytes));
         }
 
         public LeakVoltResult GetLeakVolt()
         {
-            var systemCommand = new byte[] { 0x05, 0x02 };
+            var subCommand = new byte[] { 0x05, 0x02 };
             var dataBytes = new byte[] { };
-            return LeakVoltResult.Create(SendReceive(FxCommandCode.GET, systemCommand, dataBytes));
+            return LeakVoltResult.Create(SendReceive(FxCommandCode.GET, subCommand, dataBytes));
         }
 
         public TipEarthResistanceResult GetTipEarthResistance()
         {
-            var systemCommand = new byte[] { 0x05, 0x03 };
+            var subCommand = new byte[] { 0x05, 0x03 };
             var dataBytes = new byte[] { };
-            return TipEarthResistanceResult.Create(SendReceive(FxCommandCode.GET, systemCommand, dataBytes));
+            return TipEarthResistanceResult.Create(SendReceive(FxCommandCode.GET, subCommand, dataBytes));
         }
 
         public HeaterOprTimeResult GetHeaterOprTime()
         {
-            var systemCommand = new byte[] { 0x05, 0x33 };
+            var subCommand = new byte[] { 0x05, 0x33 };
             var dataBytes = Encoding.ASCII.GetBytes("01");
-            return HeaterOprTimeResult.Create(SendReceive(FxCommandCode.GET, systemCommand, dataBytes));
+            return HeaterOprTimeResult.Create(SendReceive(FxCommandCode.GET, subCommand, dataBytes));
         }
         
         public ModifyResult GetModify()
         {
-            var systemCommand = new byte[] { 0x08, 0x00 };
+            var subCommand = new byte[] { 0x08, 0x00 };
             var dataBytes = new byte[] { };
-            return ModifyResult.Create(SendReceive(FxCommandCode.GET, systemCommand, dataBytes));
+            return ModifyResult.Create(SendReceive(FxCommandCode.GET, subCommand, dataBytes));
         }
 
         /// <summary>
@@ -191,9 +190,9 @@ namespace FX305_DeviceCommunication
         /// </summary>
         public ErrorStatusResult GetErrorStatus()
         {
-            var systemCommand = new byte[] { 0xFF, 0xFF };
+            var subCommand = new byte[] { 0xFF, 0xFF };
             var dataBytes = new byte[] { };
-            return ErrorStatusResult.Create(SendReceive(FxCommandCode.GET, systemCommand, dataBytes));
+            return ErrorStatusResult.Create(SendReceive(FxCommandCode.GET, subCommand, dataBytes));
         }
     }
 }

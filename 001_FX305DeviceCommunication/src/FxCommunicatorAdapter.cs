@@ -257,12 +257,7 @@ namespace FX305_DeviceCommunication
         {
             lock (lockObj)
             {
-                return this.SendCommandWhenTimeOutThrow<LeakVoltResult>(() =>
-                {
-                    var wk = this._com.GetLeakVolt();
-
-                    return wk;
-                });
+                return this.SendCommandWhenTimeOutThrow<LeakVoltResult>(() => this._com.GetLeakVolt());
             }
         }
 
@@ -270,11 +265,7 @@ namespace FX305_DeviceCommunication
         {
             lock (lockObj)
             {
-                return this.SendCommandWhenTimeOutThrow<TipEarthResistanceResult>(() =>
-                {
-                    var wk = this._com.GetTipEarthResistance();
-                    return wk;
-                });
+                return this.SendCommandWhenTimeOutThrow<TipEarthResistanceResult>(() => this._com.GetTipEarthResistance());
             }
         }
 
@@ -308,11 +299,7 @@ namespace FX305_DeviceCommunication
         {
             lock (lockObj)
             {
-                return this.SendCommandWhenTimeOutThrow<ErrorStatusResult>(() =>
-                {
-                    var wk = this._com.GetErrorStatus();
-                    return wk;
-                });
+                return this.SendCommandWhenTimeOutThrow<ErrorStatusResult>(() => this._com.GetErrorStatus());
             }
         }
 

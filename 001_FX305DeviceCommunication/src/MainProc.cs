@@ -31,9 +31,9 @@ namespace FX305_DeviceCommunication
         /// </summary>
         bool isStatusSkip;
 
-        public static MainProc Create(IFxCommunicator com, IDeviceCommunicationLogger logger, ISensorTemperature sensorTemperature, IOperationStatusResult operationStatus, IChannelParameter channelInformation, ISystemParameter systemParameter, IAutoCalibration autoCalibration, IModifyResult modifyResult)
+        public static MainProc Create(IFxCommunicator com, IDeviceCommunicationLogger logger, ISensorTemperature sensorTemperature, IOperationStatusResult operationStatus, IChannelParameter channelParameter, ISystemParameter systemParameter, IAutoCalibration autoCalibration, IModifyResult modifyResult)
         {
-            return new MainProc(logger, com, sensorTemperature, operationStatus, channelInformation, systemParameter, autoCalibration, modifyResult);
+            return new MainProc(logger, com, sensorTemperature, operationStatus, channelParameter, systemParameter, autoCalibration, modifyResult);
         }
 
         MainProc(IDeviceCommunicationLogger logger
@@ -105,7 +105,7 @@ namespace FX305_DeviceCommunication
                     SetChannelParameterFile();
                     _com.GetOperationPreset();
                     SetChannelStatus();
-                    GetHeaterOprationTime();
+                    SetHeaterOperationTime();
                     // Reached only when the whole handshake succeeds, which marks the port as
                     // confirmed.
                     isPortSearch = false;
@@ -121,7 +121,7 @@ namespace FX305_DeviceCommunication
                         break;
                     }
 
-                    // SubStatusErrorException is presumably a CommunicationErrorException, which
+                    // SubStatusErrorException is a CommunicationErrorException, which
                     // is why it can reach this filter.
                     if (e is SubStatusErrorException ssee) _operationStatus.LastErrorStatus = ssee.ErrorStatus;
 
@@ -171,7 +171,7 @@ namespace FX305_DeviceCommunication
                     if (isStatusSkip) continue;
                     var status = _com.GetOperationStatus();
                     _operationStatus.OperationStatus = status.OperationStatus;
-                    FX305_DeviceCommunication.Results.ModifyResult modifyResult = null;
+                    ModifyResult modifyResult = null;
                     // Change flags are read after a measurement completes or when the status
                     // reports a modification.
                     if (_operationStatus.OperationStatus == OperationStatusCode.MEAS_COMP || status.IsModifyOccured())
@@ -179,7 +179,7 @@ namespace FX305_DeviceCommunication
                         modifyResult = _com.GetModify();
                         WhenModifyUpdateFile(modifyResult);
                     }
-                    GetHeaterOprationTime();
+                    SetHeaterOperationTime();
                     SetSensorTemperature();
                     SetDisplaySensorTemperature();
                     SetChannelStatus();
@@ -256,16 +256,16 @@ namespace FX305_DeviceCommunication
 
         void CheckDeviceId()
         {
-            var results = _com.GetId();
-            _logger.Info($"EquipmentId:{results.EquipmentId}");
+            var result = _com.GetId();
+            _logger.Info($"EquipmentId:{result.EquipmentId}");
             // Any station that does not report "FX305" is rejected, which also ends a port search
             // on this port.
-            if (!results.EquipmentId.Equals("FX305"))
+            if (!result.EquipmentId.Equals("FX305"))
             {
-                throw new DeviceIdCheckErrorException($"EquipmentId:{results.EquipmentId}");
+                throw new DeviceIdCheckErrorException($"EquipmentId:{result.EquipmentId}");
             }
-            _operationStatus.Id = results.IndividualId;
-            _operationStatus.StationVersionInfo = results.VersionInformation;
+            _operationStatus.Id = result.IndividualId;
+            _operationStatus.StationVersionInfo = result.VersionInformation;
         }
 
         void PutIndividualID(string individualId)
@@ -285,9 +285,9 @@ namespace FX305_DeviceCommunication
 
         void SetGripId()
         {
-            var gripIdResults = _com.GetGripId();
-            _modifyResult.GripId = gripIdResults.GripId;
-            _modifyResult.TemperatureUpdateInterval = gripIdResults.TemperatureUpdateInterval;
+            var gripIdResult = _com.GetGripId();
+            _modifyResult.GripId = gripIdResult.GripId;
+            _modifyResult.TemperatureUpdateInterval = gripIdResult.TemperatureUpdateInterval;
         }
 
         void SetChannelStatus()
@@ -296,7 +296,7 @@ namespace FX305_DeviceCommunication
             _operationStatus.ChannelStatus = result.ChannelStatus;
         }
 
-        void GetHeaterOprationTime()
+        void SetHeaterOperationTime()
         {
             var result = _com.GetHeaterOprTime();
             _operationStatus.HeaterOperationTime = result.HeaterOprTime;

@@ -5,18 +5,18 @@ namespace FX305_DeviceCommunication
 {
     public static class TemperatureConverter
     {
-        public static int GetTemperatureInt(string tempUnit, TempUnit settingTempUnit)
+        public static int GetTemperatureInt(string temperatureText, TempUnit settingTempUnit)
         {
             // Expects four digits plus a unit letter, such as "0350C". The unit must match the
             // configured one, otherwise this throws.
-            if (tempUnit.Length == 5)
+            if (temperatureText.Length == 5)
             {
-                var unit = tempUnit.Substring(tempUnit.Length - 1);
+                var unit = temperatureText.Substring(temperatureText.Length - 1);
                 if (unit == "C" || unit == "F")
                 {
                     if (settingTempUnit.ToString() == unit)
                     {
-                        return ParseTemperature(tempUnit);
+                        return ParseTemperature(temperatureText);
                     }
                 }
             }
@@ -26,13 +26,13 @@ namespace FX305_DeviceCommunication
         /// <summary>
         /// 温度文字列をint変換
         /// </summary>
-        /// <param name="tempUnit">温度文字列</param>
+        /// <param name="temperatureText">温度文字列</param>
         /// <returns>int温度</returns>
-        public static int ParseTemperature(string tempUnit)
+        public static int ParseTemperature(string temperatureText)
         {
             // Drops the last character, the unit, and parses the rest. A leading space or minus
             // sign is accepted.
-            return Int32.Parse(tempUnit.Substring(0, tempUnit.Length - 1));
+            return Int32.Parse(temperatureText.Substring(0, temperatureText.Length - 1));
         }
 
         /// <summary>

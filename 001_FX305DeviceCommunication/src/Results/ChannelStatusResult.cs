@@ -29,7 +29,7 @@ namespace FX305_DeviceCommunication.Results
 
             // The first data byte is the status. Values outside the enum are kept as plain
             // numbers.
-            ChannelStatus = (ChannelStatusCode)Enum.ToObject(typeof(SubStatusCode), DataBytes[0]);
+            ChannelStatus = (ChannelStatusCode)Enum.ToObject(typeof(ChannelStatusCode), DataBytes[0]);
         }
 
         /// <summary>

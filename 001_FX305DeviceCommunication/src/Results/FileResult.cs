@@ -31,22 +31,20 @@ namespace FX305_DeviceCommunication.Results
                 return;
 
             // 4byteが実データ長
-            var temp = DataBytes
+            var lengthBytes = DataBytes
                         .Take(4)
                         .ToArray();
 
             // The first four bytes hold a big-endian length. BitConverter reads in host order, so
             // they are reversed on little-endian hosts. For example, 00 00 01 2C gives 300.
             if (BitConverter.IsLittleEndian)
-                Array.Reverse(temp);
+                Array.Reverse(lengthBytes);
 
             // A further block of fewer than four bytes holds no size.
-            DataLength = temp.Length < 4 ? 0 : BitConverter.ToInt32(temp, 0);
+            DataLength = lengthBytes.Length < 4 ? 0 : BitConverter.ToInt32(lengthBytes, 0);
             // The whole data part is decoded as ASCII, including the four length bytes at its
             // start.
             DataText = GetString(DataBytes);
-
-            var splitData = DataText.Split(new[] { "\r\n" }, StringSplitOptions.None);
         }
 
         /// <summary>

@@ -36,12 +36,12 @@ namespace FX305_DeviceCommunication.Results
         /// 文字列に整形します
         /// </summary>
         /// <param name="bytes"></param>
-        /// <param name="equipmentIdOffset"></param>
+        /// <param name="offset"></param>
         /// <param name="size"></param>
         /// <returns></returns>
-        private static string GetString(IEnumerable<byte> bytes, int equipmentIdOffset, int size)
+        private static string GetString(IEnumerable<byte> bytes, int offset, int size)
             => Encoding.ASCII.GetString(bytes
-                                           .Skip(equipmentIdOffset)
+                                           .Skip(offset)
                                            .Take(size)
                                            .ToArray())
                        .TrimEnd(' ')

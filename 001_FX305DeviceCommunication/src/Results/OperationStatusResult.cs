@@ -30,7 +30,7 @@ namespace FX305_DeviceCommunication.Results
 
             // The first data byte is the state. IsModifyOccured depends only on the header's sub
             // status, so it works even with empty data.
-            OperationStatus = (OperationStatusCode)Enum.ToObject(typeof(SubStatusCode), DataBytes[0]);
+            OperationStatus = (OperationStatusCode)Enum.ToObject(typeof(OperationStatusCode), DataBytes[0]);
         }
 
         /// <summary>

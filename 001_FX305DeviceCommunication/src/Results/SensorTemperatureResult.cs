@@ -33,18 +33,17 @@ namespace FX305_DeviceCommunication.Results
                 return;
 
             // 先頭4バイトを取得
-            var temp = DataBytes
-                        .Skip(0)
+            var lengthBytes = DataBytes
                         .Take(4)
                         .ToArray();
 
             // The leading count is big-endian and is reversed for BitConverter on little-endian
             // hosts.
             if (BitConverter.IsLittleEndian)
-                Array.Reverse(temp);
+                Array.Reverse(lengthBytes);
 
             // The loop compares the byte index with this value directly.
-            var measRetCnt = BitConverter.ToInt32(temp, 0);
+            var measRetCnt = BitConverter.ToInt32(lengthBytes, 0);
 
             // 測定温度情報先頭セットインデックスから 7バイトずつスキップして測定温度取得
             for (int i = 4; i < measRetCnt; i += 5 + 2)
