@@ -92,11 +92,11 @@ namespace FX805_DeviceCommunication
                 yield return readByte;
 
                 // ヘッダ(5) + データ + フッタ(2) の最終インデックス
-                int responseByteSize = 5 + dataBytesSize + 2 - 1;
+                int lastIndex = 5 + dataBytesSize + 2 - 1;
                 // 0x03 ends the frame only at or after the expected last index. Earlier 0x03
                 // bytes, such as ones inside the data, are kept. With 3 data bytes the last index
                 // is 5 + 3 + 2 - 1 = 9, so the frame is 10 bytes long.
-                if (readByte == 0x03 && cntBytes >= responseByteSize)
+                if (readByte == 0x03 && cntBytes >= lastIndex)
                 {
                     yield break;
                 }

@@ -71,7 +71,7 @@ namespace FX805_DeviceCommunication
                     else if (dataKeyValue[0] == dic["SleepActiveTime"])
                     {
                         //スリープ時間
-                        int sleepTime = int.Parse(dataKeyValue[1].Substring(0, dataKeyValue[1].Length));
+                        int sleepTime = int.Parse(dataKeyValue[1]);
                         // Accepted range is 1 to 29 inclusive. 0 and 30 both make the file
                         // invalid.
                         if (sleepTime > 0 && sleepTime < 30)
@@ -96,7 +96,7 @@ namespace FX805_DeviceCommunication
                     else if (dataKeyValue[0] == dic["AutoShutOffActiveTime"])
                     {
                         //電源オフ時間
-                        int shutoffTime = int.Parse(dataKeyValue[1].Substring(0, dataKeyValue[1].Length));
+                        int shutoffTime = int.Parse(dataKeyValue[1]);
                         // Accepted range is 30 to 60 inclusive.
                         if (shutoffTime > 29 && shutoffTime < 61)
                         {
@@ -129,7 +129,7 @@ namespace FX805_DeviceCommunication
                         systemParameter.PowerMode = (PowerMode)Enum.Parse(typeof(PowerMode), dataKeyValue[1]);
                         // PowerModeIsPower mirrors PowerMode as a bool. The two must stay in step
                         // whenever PowerMode is set.
-                        if ((int)systemParameter.PowerMode == (int)PowerMode.Power)
+                        if (systemParameter.PowerMode == PowerMode.Power)
                         {
                             systemParameter.PowerModeIsPower = true;
                         }
@@ -576,7 +576,7 @@ namespace FX805_DeviceCommunication
                     {
                         // The accepted range is 0 to 5, where 0 means no preset and 1 to 5 select
                         // Preset1 to Preset5. A non-numeric value throws from int.Parse.
-                        int operatePreset = int.Parse(dataKeyValue[1].Substring(0, dataKeyValue[1].Length));
+                        int operatePreset = int.Parse(dataKeyValue[1]);
                         //妥当値かどうか
                         if (5 < operatePreset ||
                             0 > operatePreset)
@@ -805,8 +805,7 @@ namespace FX805_DeviceCommunication
         /// <returns></returns>
         private static int GetTemperatureValue(string stringValue, TempUnit tempUnit)
         {
-            var apprTemp = TemperatureConverter.GetTemperatureInt(stringValue, tempUnit);
-            return apprTemp;
+            return TemperatureConverter.GetTemperatureInt(stringValue, tempUnit);
         }
 
         /// <summary>
@@ -818,7 +817,7 @@ namespace FX805_DeviceCommunication
         {
             // Matching is exact and case-sensitive. Any other text, including one with surrounding
             // spaces, throws.
-            switch (stringValue.Substring(0, stringValue.Length))
+            switch (stringValue)
             {
                 case "ON":
                 // "Lock" and "Unlock" are accepted for every flag, not only the lock flags.

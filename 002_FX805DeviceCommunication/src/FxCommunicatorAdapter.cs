@@ -270,12 +270,7 @@ namespace FX805_DeviceCommunication
         {
             lock (lockObj)
             {
-                return this.SendCommandWhenTimeOutThrow<LeakVoltResult>(() =>
-                {
-                    var wk = this._com.GetLeakVolt();
-
-                    return wk;
-                });
+                return this.SendCommandWhenTimeOutThrow<LeakVoltResult>(() => this._com.GetLeakVolt());
             }
         }
 
@@ -283,11 +278,7 @@ namespace FX805_DeviceCommunication
         {
             lock (lockObj)
             {
-                return this.SendCommandWhenTimeOutThrow<TipEarthResistanceResult>(() =>
-                {
-                    var wk = this._com.GetTipEarthResistance();
-                    return wk;
-                });
+                return this.SendCommandWhenTimeOutThrow<TipEarthResistanceResult>(() => this._com.GetTipEarthResistance());
             }
         }
 
@@ -308,11 +299,7 @@ namespace FX805_DeviceCommunication
         {
             lock (lockObj)
             {
-                return this.SendCommandWhenTimeOutThrow<ErrorStatusResult>(() =>
-                {
-                    var wk = this._com.GetErrorStatus();
-                    return wk;
-                });
+                return this.SendCommandWhenTimeOutThrow<ErrorStatusResult>(() => this._com.GetErrorStatus());
             }
         }
 

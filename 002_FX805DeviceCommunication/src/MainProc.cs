@@ -36,7 +36,7 @@ namespace FX805_DeviceCommunication
         /// <param name="logger">Logger.</param>
         /// <param name="sensorTemperature">Sensor temperature.</param>
         /// <param name="operationStatus">Operation status.</param>
-        /// <param name="channelInformation">Channel information.</param>
+        /// <param name="channelParameter">Channel information.</param>
         /// <param name="systemParameter">System parameter.</param>
         /// <param name="autoCalibration">Automatic calibration.</param>
         /// <param name="modifyResult">Modify result.</param>
@@ -46,7 +46,7 @@ namespace FX805_DeviceCommunication
             IDeviceCommunicationLogger logger,
             ISensorTemperature sensorTemperature,
             IOperationStatusResult operationStatus,
-            IChannelParameter channelInformation,
+            IChannelParameter channelParameter,
             ISystemParameter systemParameter,
             IAutoCalibration autoCalibration,
             IModifyResult modifyResult)
@@ -56,7 +56,7 @@ namespace FX805_DeviceCommunication
                 com,
                 sensorTemperature,
                 operationStatus,
-                channelInformation,
+                channelParameter,
                 systemParameter,
                 autoCalibration,
                 modifyResult);
@@ -482,8 +482,7 @@ namespace FX805_DeviceCommunication
         {
             try
             {
-                var result = FileResultConverter.WriteSystemParameterSaveFile(parameter, fileData);
-                return result;
+                return FileResultConverter.WriteSystemParameterSaveFile(parameter, fileData);
             }
             catch(Exception e)
             {
@@ -547,8 +546,7 @@ namespace FX805_DeviceCommunication
         {
             try
             {
-                var result = FileResultConverter.WriteChannelParameterSaveFile(parameter, fileData);
-                return result;
+                return FileResultConverter.WriteChannelParameterSaveFile(parameter, fileData);
             }
             catch(Exception e)
             {

@@ -10,6 +10,7 @@ namespace FX805_DeviceCommunication.Interface
     {
         /// <summary>
         /// This mathod send data to a device.
+        /// 送信データ
         /// </summary>
         /// <param name="commandCode">Command</param>
         /// <param name="subCommand">SubCommand</param>
@@ -18,6 +19,7 @@ namespace FX805_DeviceCommunication.Interface
 
         /// <summary>
         /// This method receives device data.
+        /// 受信データ
         /// </summary>
         /// <returns>Receive data</returns>
         byte[] GetResponse();

@@ -29,12 +29,10 @@ namespace FX805_DeviceCommunication.Results
                 return;
             }
 
-            var dataBytesArray = DataBytes;
-
             int modifyCode;
             // The code is two big-endian bytes, e.g. 0x05 0x01 gives 0x0501, MEAS_TEMP.
             // Enum.ToObject accepts values with no named member without throwing.
-            modifyCode = (dataBytesArray[0] << 8) | dataBytesArray[1];
+            modifyCode = (DataBytes[0] << 8) | DataBytes[1];
             ModifyCode = (ModifyResultCode)Enum.ToObject(typeof(ModifyResultCode), modifyCode);
 
             switch (ModifyCode)
