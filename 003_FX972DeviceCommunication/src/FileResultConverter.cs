@@ -42,12 +42,12 @@ namespace FX972_DeviceCommunication
         public static void ReadSystemParameterFile(ISystemParameter systemParameter, string allFileDataText, bool IsTempModeReadable)
         {
 
-            var splitCharactors = new[] { "\r\n" };
-            var fileLine = allFileDataText.Split(splitCharactors, StringSplitOptions.None);
+            var lineSeparators = new[] { "\r\n" };
+            var fileLines = allFileDataText.Split(lineSeparators, StringSplitOptions.None);
             var outPutParameter = systemParameter.OutPutParameter;
-            string stemp = null;
+            string lowTempAlarmString = null;
 
-            foreach (var lineData in fileLine)
+            foreach (var lineData in fileLines)
             {
                 // Key = Value の形式で分割
                 var keyValue = lineData.Split('=');
@@ -66,9 +66,8 @@ namespace FX972_DeviceCommunication
                     }
                     else if (keyValue[0] == outPutParameter["AutoShutOffActiveTime"])
                     {
-                        // The Substring covers the whole value, so this parses the value as it is;
                         // int.Parse throws on anything that is not an integer.
-                        var time = int.Parse(keyValue[1].Substring(0, keyValue[1].Length));
+                        var time = int.Parse(keyValue[1]);
                         // Accepts 30 to 60 inclusive.
                         if (time > 29 && time < 61)
                             systemParameter.AutoShutOffActiveTime = time;
@@ -87,7 +86,7 @@ namespace FX972_DeviceCommunication
                     {
                         // Kept as text and converted after the loop, because it needs TempUnit,
                         // which may come on a later line.
-                        stemp = keyValue[1];
+                        lowTempAlarmString = keyValue[1];
                     }
                     else if (keyValue[0] == outPutParameter["PasswordLock"])
                     {
@@ -109,12 +108,12 @@ namespace FX972_DeviceCommunication
                     }
                     else if (keyValue[0] == outPutParameter["Password"])
                     {
-                        var pstr = keyValue[1];
+                        var password = keyValue[1];
                         // The password must be "---" or exactly three characters, each from A to
                         // F.
-                        if (CheckPasswordString(pstr))
+                        if (CheckPasswordString(password))
                         {
-                            systemParameter.Password = pstr;
+                            systemParameter.Password = password;
                         }
                         else
                         {
@@ -161,9 +160,9 @@ namespace FX972_DeviceCommunication
             }
 
             // Runs once all lines are read, so the unit read from the file applies whatever the
-            // line order. If the LowTempAlarm key never appears, stemp is still null when it is
+            // line order. If the LowTempAlarm key never appears, lowTempAlarmString is still null when it is
             // passed here.
-            var tempValue = GetTemperatureValue(stemp, systemParameter.TempUnit);
+            var tempValue = GetTemperatureValue(lowTempAlarmString, systemParameter.TempUnit);
             // Both bounds are inclusive; a value outside them throws.
             if (tempValue >= systemParameter.LowTempAlarmMin
                 &&
@@ -188,7 +187,7 @@ namespace FX972_DeviceCommunication
         {
             try
             {
-                var allFileDataText = com.GetFileAllText(FileTypeCode.Sys); ;
+                var allFileDataText = com.GetFileAllText(FileTypeCode.Sys);
                 // Drops the first four characters of the received text before the keys are
                 // rewritten; the keys are located by search, so this prefix is not part of what is
                 // written back.
@@ -213,7 +212,7 @@ namespace FX972_DeviceCommunication
         {
             try
             {
-                var allFileDataText = com.GetFileAllText(FileTypeCode.Sys);;
+                var allFileDataText = com.GetFileAllText(FileTypeCode.Sys);
                 allFileDataText = allFileDataText.Substring(4);
                 allFileDataText = WriteSystemParameterFile(systemParameter, allFileDataText, false);
             
@@ -473,8 +472,8 @@ namespace FX972_DeviceCommunication
         /// <returns></returns>
         public static void ReadChannelParameterFile(IChannelParameter channelParameter, string allFileDataText, TempUnit tempUnit)
         {     
-            var splitCharactors = new[] { "\r\n" };
-            var fileLine = allFileDataText.Split(splitCharactors, StringSplitOptions.None);
+            var lineSeparators = new[] { "\r\n" };
+            var fileLines = allFileDataText.Split(lineSeparators, StringSplitOptions.None);
 
             var outPutParameter = channelParameter.OutPutParameter;
 
@@ -482,7 +481,7 @@ namespace FX972_DeviceCommunication
             string ch2SleepTempString = null;
             var tempChValueInt = 0;
                  
-            foreach (var lineData in fileLine)
+            foreach (var lineData in fileLines)
             {
                 var keyValue = lineData.Split('=');
                 if (keyValue.Length == 2)
@@ -586,7 +585,7 @@ namespace FX972_DeviceCommunication
                     // CH1選択中PRESET
                     else if (keyValue[0] == outPutParameter["Channel1OperatePreset"])
                     {
-                        var presetNo = int.Parse(keyValue[1].Substring(0, keyValue[1].Length));
+                        var presetNo = int.Parse(keyValue[1]);
                         // Allows 0 to 5, with 0 meaning no preset is selected.
                         if (5 < presetNo
                             ||
@@ -625,7 +624,7 @@ namespace FX972_DeviceCommunication
                     // CH1スリープ開放時間
                     else if (keyValue[0] == outPutParameter["Channel1SleepActiveTime"])
                     {
-                        var time = int.Parse(keyValue[1].Substring(0, keyValue[1].Length));
+                        var time = int.Parse(keyValue[1]);
                         // Accepts 1 to 29.
                         if (time > 0 && time < 30)
                             channelParameter.Channel1SleepActiveTime = time;
@@ -742,7 +741,7 @@ namespace FX972_DeviceCommunication
                     // CH２選択中PRESET
                     else if (keyValue[0] == outPutParameter["Channel2OperatePreset"])
                     {
-                        var presetNo = int.Parse(keyValue[1].Substring(0, keyValue[1].Length));
+                        var presetNo = int.Parse(keyValue[1]);
                         if (5 < presetNo
                             ||
                             0 > presetNo)
@@ -780,7 +779,7 @@ namespace FX972_DeviceCommunication
                     // CH２スリープ開放時間
                     else if (keyValue[0] == outPutParameter["Channel2SleepActiveTime"])
                     {
-                        var time = int.Parse(keyValue[1].Substring(0, keyValue[1].Length));
+                        var time = int.Parse(keyValue[1]);
                         if (time > 0 && time < 30)
                             channelParameter.Channel2SleepActiveTime = time;
                         else
@@ -1326,12 +1325,12 @@ namespace FX972_DeviceCommunication
             key = key + "=";
             // Offset of the first value character. For "A=1\r\nB=2\r\n" and key "B=", IndexOf is 5
             // and the key length is 2, so the value starts at 7.
-            var keyIndex = key.Length + fileData.IndexOf(key);
+            var valueIndex = key.Length + fileData.IndexOf(key);
             // Length of the old value, measured up to the next CRLF. A final line without CRLF
             // gives -1 here and Remove then throws.
-            var lengthTemp = fileData.Substring(keyIndex).IndexOf("\r\n");
-            fileData = fileData.Remove(keyIndex, lengthTemp);
-            return fileData.Insert(keyIndex, overwriteStr);
+            var removeLength = fileData.Substring(valueIndex).IndexOf("\r\n");
+            fileData = fileData.Remove(valueIndex, removeLength);
+            return fileData.Insert(valueIndex, overwriteStr);
         }
 
         private static int GetTemperatureValue(string stringValue, TempUnit tempUnit)
@@ -1345,7 +1344,7 @@ namespace FX972_DeviceCommunication
         /// </summary>
         private static bool GetEnabled(string stringValue)
         {
-            switch (stringValue.Substring(0, stringValue.Length))
+            switch (stringValue)
             {
                 case "ON":
                 case "Lock":
@@ -1412,8 +1411,8 @@ namespace FX972_DeviceCommunication
             {
                 for (int i = 0; i < 3; i++)
                 {
-                    var temp = checkstr.Substring(i, 1);
-                    if (temp != "A" && temp != "B" && temp != "C" && temp != "D" && temp != "E" && temp != "F")
+                    var letter = checkstr.Substring(i, 1);
+                    if (letter != "A" && letter != "B" && letter != "C" && letter != "D" && letter != "E" && letter != "F")
                         return false;
                 }
                 return true;

@@ -204,10 +204,10 @@ namespace FX972_DeviceCommunication
             var subCom = new byte[] { 0x03, 0x07 };
             //1桁の数字で来ても0埋めして2桁にする
             var asciiChannelNum = Encoding.ASCII.GetBytes(channelNum.PadLeft(2, '0'));
-            var asciiCmdDtType = Encoding.ASCII.GetBytes(presetNum.PadLeft(2, '0'));
+            var asciiPresetNum = Encoding.ASCII.GetBytes(presetNum.PadLeft(2, '0'));
 
             //1.チャンネル番号 + 2.プリセット番号
-            var data = asciiChannelNum.Concat(asciiCmdDtType).ToArray();
+            var data = asciiChannelNum.Concat(asciiPresetNum).ToArray();
             return StatusResult.Create(this.SendReceive(FxCommandCode.PUT, subCom, data));
         }
 

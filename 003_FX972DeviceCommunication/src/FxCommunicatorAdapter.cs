@@ -157,8 +157,8 @@ namespace FX972_DeviceCommunication
             {
                 this._logger.Info("GetAllSensorTemperature");
                 int i = 1;
-                // The first request passes true and later ones false, so the device can tell the
-                // start of a block sequence from its continuation.
+                // The first request passes true and later ones false, so the parser reads the
+                // four length bytes only at the start of the first reply.
                 var res = SendCommandWhenTimeOutThrow<SensorTemperatureResult>(() => this._com.GetSensorTemperature(true));
 
                 IsSensorComNotExec = FxCommunicator.IsSensorComNotExec;
@@ -305,12 +305,7 @@ namespace FX972_DeviceCommunication
         {
             lock (lockObj)
             {
-                return this.SendCommandWhenTimeOutThrow<LeakVoltResult>(() =>
-                {
-                    var wk = this._com.GetLeakVolt();
-
-                    return wk;
-                });
+                return this.SendCommandWhenTimeOutThrow<LeakVoltResult>(() => this._com.GetLeakVolt());
             }
         }
 
@@ -318,11 +313,7 @@ namespace FX972_DeviceCommunication
         {
             lock (lockObj)
             {
-                return this.SendCommandWhenTimeOutThrow<TipEarthResistanceResult>(() =>
-                {
-                    var wk = this._com.GetTipEarthResistance();
-                    return wk;
-                });
+                return this.SendCommandWhenTimeOutThrow<TipEarthResistanceResult>(() => this._com.GetTipEarthResistance());
             }
         }
 
@@ -343,11 +334,7 @@ namespace FX972_DeviceCommunication
         {
             lock (lockObj)
             {
-                return this.SendCommandWhenTimeOutThrow<ErrorStatusResult>(() =>
-                {
-                    var wk = this._com.GetErrorStatus();
-                    return wk;
-                });
+                return this.SendCommandWhenTimeOutThrow<ErrorStatusResult>(() => this._com.GetErrorStatus());
             }
         }
 

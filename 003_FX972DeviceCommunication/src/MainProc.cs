@@ -100,7 +100,7 @@ namespace FX972_DeviceCommunication
         /// <param name="logger">The logger.</param>
         /// <param name="sensorTemperature">The sensor temperature.</param>
         /// <param name="operationStatus">The operation status.</param>
-        /// <param name="channelInformation">The channel Information.</param>
+        /// <param name="channelParameter">The channel Information.</param>
         /// <param name="systemParameter">The system parameter information.</param>
         /// <param name="autoCalibration">The auto calibration.</param>
         /// <param name="modifyResult">The modify result.</param>
@@ -110,7 +110,7 @@ namespace FX972_DeviceCommunication
             IDeviceCommunicationLogger logger,
             ISensorTemperature sensorTemperature,
             IOperationStatusResult operationStatus,
-            IChannelParameter channelInformation,
+            IChannelParameter channelParameter,
             ISystemParameter systemParameter,
             IAutoCalibration autoCalibration,
             IModifyResult modifyResult)
@@ -120,7 +120,7 @@ namespace FX972_DeviceCommunication
                 com,
                 sensorTemperature,
                 operationStatus,
-                channelInformation,
+                channelParameter,
                 systemParameter,
                 autoCalibration,
                 modifyResult);
@@ -369,11 +369,11 @@ namespace FX972_DeviceCommunication
                     //Acquire a channel operation status once only when started.
                     if (!isChannelStatInit)
                     {
-                        ChannelOperationStatusResult ch1ChannelOperationResut = _com.GetChannelOperationStatus("01");
-                        _operationStatus.Channel1OperationStatus = ch1ChannelOperationResut.OperationStatus;
+                        ChannelOperationStatusResult ch1ChannelOperationResult = _com.GetChannelOperationStatus("01");
+                        _operationStatus.Channel1OperationStatus = ch1ChannelOperationResult.OperationStatus;
 
-                        ChannelOperationStatusResult ch2ChannelOperationResut = _com.GetChannelOperationStatus("02");
-                        _operationStatus.Channel2OperationStatus = ch2ChannelOperationResut.OperationStatus;
+                        ChannelOperationStatusResult ch2ChannelOperationResult = _com.GetChannelOperationStatus("02");
+                        _operationStatus.Channel2OperationStatus = ch2ChannelOperationResult.OperationStatus;
 
                         if (_operationStatus.Channel1OperationStatus == ChannelOperationStatusCode.OFF)
                         {
@@ -391,11 +391,11 @@ namespace FX972_DeviceCommunication
                     //Acquire a channel operation status when active channel changed
                     if (_systemParameter.IsActiveChannelChanged)
                     {
-                        ChannelOperationStatusResult ch1ChannelOperationResut = _com.GetChannelOperationStatus("01");
-                        _operationStatus.Channel1OperationStatus = ch1ChannelOperationResut.OperationStatus;
+                        ChannelOperationStatusResult ch1ChannelOperationResult = _com.GetChannelOperationStatus("01");
+                        _operationStatus.Channel1OperationStatus = ch1ChannelOperationResult.OperationStatus;
 
-                        ChannelOperationStatusResult ch2ChannelOperationResut = _com.GetChannelOperationStatus("02");
-                        _operationStatus.Channel2OperationStatus = ch2ChannelOperationResut.OperationStatus;
+                        ChannelOperationStatusResult ch2ChannelOperationResult = _com.GetChannelOperationStatus("02");
+                        _operationStatus.Channel2OperationStatus = ch2ChannelOperationResult.OperationStatus;
 
                         if (_operationStatus.Channel1OperationStatus == ChannelOperationStatusCode.OFF)
                         {
@@ -715,25 +715,25 @@ namespace FX972_DeviceCommunication
 
             if (modifyResult.IsMeasTemp())
             {
-                MeasurementTemperatureResult results = _com.GetMeasurementTemperature();
-                _modifyResult.MeasureChannel = results.MeasureChannel;
-                _modifyResult.MeasurementTemperature = results.MeasurementTemperature;
+                MeasurementTemperatureResult result = _com.GetMeasurementTemperature();
+                _modifyResult.MeasureChannel = result.MeasureChannel;
+                _modifyResult.MeasurementTemperature = result.MeasurementTemperature;
                 return;
             }
 
             if (modifyResult.IsLeakVolt())
             {
-                LeakVoltResult results = _com.GetLeakVolt();
-                _modifyResult.MeasureChannel = results.MeasureChannel;
-                _modifyResult.LeakVolt = results.LeakVolt;
+                LeakVoltResult result = _com.GetLeakVolt();
+                _modifyResult.MeasureChannel = result.MeasureChannel;
+                _modifyResult.LeakVolt = result.LeakVolt;
                 return;
             }
 
             if (modifyResult.IsTipEarthRes())
             {
-                TipEarthResistanceResult results = _com.GetTipEarthResistance();
-                _modifyResult.MeasureChannel = results.MeasureChannel;
-                _modifyResult.TipEarthResistance = results.TipEarthResistance;
+                TipEarthResistanceResult result = _com.GetTipEarthResistance();
+                _modifyResult.MeasureChannel = result.MeasureChannel;
+                _modifyResult.TipEarthResistance = result.TipEarthResistance;
             }
         }
 
@@ -877,23 +877,23 @@ namespace FX972_DeviceCommunication
             if (ch == ChannelStatus.CH1 || ch == ChannelStatus.All)
             {
                 // Acquire Channel 1 grip id
-                GripIdResult gripId1 = _com.GetGripId("01");
+                GripIdResult gripIdResult1 = _com.GetGripId("01");
                 // A hyphen is inserted after the first two characters, for example "AB12" becomes
                 // "AB-12". A grip ID shorter than two characters throws.
-                _modifyResult.Channel1GripId = gripId1.GripId.Insert(2, "-");
-                _modifyResult.Channel1TemperatureUpdateInterval = gripId1.TemperatureUpdateInterval;
+                _modifyResult.Channel1GripId = gripIdResult1.GripId.Insert(2, "-");
+                _modifyResult.Channel1TemperatureUpdateInterval = gripIdResult1.TemperatureUpdateInterval;
                 _operationStatus.Channel1GripId = _modifyResult.Channel1GripId;
-                _operationStatus.Channel1TemperatureUpdateInterval = gripId1.TemperatureUpdateInterval;
+                _operationStatus.Channel1TemperatureUpdateInterval = gripIdResult1.TemperatureUpdateInterval;
             }
 
             if (ch == ChannelStatus.CH2 || ch == ChannelStatus.All)
             {
                 // Acquire Channel 2 grip id
-                GripIdResult gripId2 = _com.GetGripId("02");
-                _modifyResult.Channel2GripId = gripId2.GripId.Insert(2, "-");
-                _modifyResult.Channel2TemperatureUpdateInterval = gripId2.TemperatureUpdateInterval;
+                GripIdResult gripIdResult2 = _com.GetGripId("02");
+                _modifyResult.Channel2GripId = gripIdResult2.GripId.Insert(2, "-");
+                _modifyResult.Channel2TemperatureUpdateInterval = gripIdResult2.TemperatureUpdateInterval;
                 _operationStatus.Channel2GripId = _modifyResult.Channel2GripId;
-                _operationStatus.Channel2TemperatureUpdateInterval = gripId2.TemperatureUpdateInterval;
+                _operationStatus.Channel2TemperatureUpdateInterval = gripIdResult2.TemperatureUpdateInterval;
             }
         }
 
@@ -910,10 +910,6 @@ namespace FX972_DeviceCommunication
                 // always clears it, even when the read throws.
                 isStatusSkip = true;
                 return _com.GetAllSensorTemperature();
-            }
-            catch (Exception)
-            {
-                throw;
             }
             finally
             {
@@ -1147,8 +1143,7 @@ namespace FX972_DeviceCommunication
         {
             try
             {
-                string result = FileResultConverter.WriteSystemParameterSaveFile(parameter, fileData);
-                return result;
+                return FileResultConverter.WriteSystemParameterSaveFile(parameter, fileData);
             }
             catch (Exception exception)
             {
@@ -1318,8 +1313,7 @@ namespace FX972_DeviceCommunication
         {
             try
             {
-                string result = FileResultConverter.WriteChannelParameterSaveFile(parameter, fileData);
-                return result;
+                return FileResultConverter.WriteChannelParameterSaveFile(parameter, fileData);
             }
             catch (Exception exception)
             {

@@ -7,17 +7,17 @@ namespace FX972_DeviceCommunication
         /// configured unit, e.g. "0350C" with TempUnit C gives 350. A leading 'B' gives 0. Any
         /// other length, unit or mismatch throws.
         /// </summary>
-        public static int GetTemperatureInt(string tempUnit, CodeDefinitions.TempUnit settingTempUnit)
+        public static int GetTemperatureInt(string temperatureText, CodeDefinitions.TempUnit settingTempUnit)
         {
-            if(tempUnit.Length == 5)
+            if(temperatureText.Length == 5)
             {
-                if(tempUnit[0] != 'B')
+                if(temperatureText[0] != 'B')
                 {
-                    var unit = tempUnit.Substring(tempUnit.Length - 1);
+                    var unit = temperatureText.Substring(temperatureText.Length - 1);
                     if(unit == "C" || unit == "F")
                     {
                         if(settingTempUnit.ToString() == unit)
-                            return ParseTemperature(tempUnit);
+                            return ParseTemperature(temperatureText);
                     }
                 }
                 else
@@ -31,17 +31,17 @@ namespace FX972_DeviceCommunication
         /// Same rules as GetTemperatureInt, but a leading 'B' yields the text "B" so the CSV keeps
         /// the marker instead of a number.
         /// </summary>
-        public static string GetTemperatureCsvString(string tempUnit, CodeDefinitions.TempUnit settingTempUnit)
+        public static string GetTemperatureCsvString(string temperatureText, CodeDefinitions.TempUnit settingTempUnit)
         {
-            if (tempUnit.Length == 5)
+            if (temperatureText.Length == 5)
             {
-                if (tempUnit[0] != 'B')
+                if (temperatureText[0] != 'B')
                 {
-                    var unit = tempUnit.Substring(tempUnit.Length - 1);
+                    var unit = temperatureText.Substring(temperatureText.Length - 1);
                     if (unit == "C" || unit == "F")
                     {
                         if (settingTempUnit.ToString() == unit)
-                            return ParseTemperature(tempUnit).ToString();
+                            return ParseTemperature(temperatureText).ToString();
                     }
                 }
                 else
@@ -54,9 +54,9 @@ namespace FX972_DeviceCommunication
         /// Drops the trailing unit character and parses the rest, so "0350C" gives 350; a
         /// non-numeric body throws FormatException.
         /// </summary>
-        public static int ParseTemperature(string tempUnit)
+        public static int ParseTemperature(string temperatureText)
         {                                                               
-            return int.Parse(tempUnit.Substring(0, tempUnit.Length - 1));
+            return int.Parse(temperatureText.Substring(0, temperatureText.Length - 1));
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace FX972_DeviceCommunication.Interface
         StatusResult PutOperationPreset(string channelNum, string presetNum);
         FileResult GetFile(FileTypeCode fileType);
         /// <summary>
-        /// fileSize is the length of fileData for the transfer.
+        /// fileSize is the whole file's length with the first block and 0 with every later block.
         /// </summary>
         StatusResult PutFile(string fileData, FileTypeCode fileType, int fileSize);
         MeasurementTemperatureResult GetMeasurementTemperature();

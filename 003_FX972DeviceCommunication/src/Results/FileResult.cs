@@ -18,7 +18,7 @@ namespace FX972_DeviceCommunication.Results
             if (DataBytes.Length == 0)
                 return;
 
-            var byteDataLength = DataBytes.Skip(0).Take(4).ToArray();
+            var byteDataLength = DataBytes.Take(4).ToArray();
             // The length is sent most significant byte first, so it is reversed on little-endian
             // hosts before conversion.
             if(BitConverter.IsLittleEndian)
@@ -28,9 +28,6 @@ namespace FX972_DeviceCommunication.Results
             DataLength = byteDataLength.Length < 4 ? 0 : BitConverter.ToInt32(byteDataLength, 0);
             // DataText decodes all data bytes, so the four length bytes are included at its start.
             DataText = GetString(DataBytes);
-
-            var delimiter = new[] {"\r\n"};
-            var lines = DataText.Split(delimiter, StringSplitOptions.None);
         }
 
         public int DataLength { get; }

@@ -41,10 +41,10 @@ namespace FX972_DeviceCommunication.Results
             }            
         }
 
-        private static string GetString(IEnumerable<byte> bytes, int equipmentIdOffset, int size)
+        private static string GetString(IEnumerable<byte> bytes, int offset, int size)
         {
             // Trims spaces at both ends only; inner spaces are kept.
-            return Encoding.ASCII.GetString(bytes.Skip(equipmentIdOffset).Take(size).ToArray()).TrimEnd(' ').TrimStart(' ');
+            return Encoding.ASCII.GetString(bytes.Skip(offset).Take(size).ToArray()).TrimEnd(' ').TrimStart(' ');
         }
 
         public string EquipmentId { get; }

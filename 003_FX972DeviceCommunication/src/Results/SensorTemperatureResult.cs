@@ -22,7 +22,7 @@ namespace FX972_DeviceCommunication.Results
             {
                 // Reading response[6] with no data relies on the header being present; 0x88 in
                 // that sub-status byte marks that the command was not run.
-                if (response[6] == 0x88)
+                if (response[6] == (byte)CodeDefinitions.SubStatusCode.COM_NOT_EXEC)
                     IsSensorTempComNotExec = true;
                 else
                     IsSensorTempComNotExec = false;
@@ -35,7 +35,7 @@ namespace FX972_DeviceCommunication.Results
             var loopCount = 0;
             if (isFirstResponse)
             {
-                var byteSensorTempSize = DataBytes.Skip(0).Take(4).ToArray();
+                var byteSensorTempSize = DataBytes.Take(4).ToArray();
                 if (BitConverter.IsLittleEndian)
                     Array.Reverse(byteSensorTempSize);
 
@@ -43,8 +43,8 @@ namespace FX972_DeviceCommunication.Results
                 // Blocks are 126 bytes after the 4-byte length, e.g. DataLength 256 gives
                 // (252/126)+1 = 3.
                 BlockCount = (DataLength - 4) / 126 + 1;
-                // The bound is count minus 4 while the loop also starts at 4, so the last four
-                // bytes of the first reply are not read.
+                // The bound is count minus 4 while the loop also starts at 4; it still reaches
+                // the start of the last 7-byte record.
                 loopCount = DataBytes.Count() - 4;
             }
             else
