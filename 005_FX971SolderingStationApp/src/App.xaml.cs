@@ -21,7 +21,6 @@ namespace FX971_SolderingStationApp
                 // This process does not own the mutex here, so it is only closed, never released.
                 if (!isCreatedNew)
                 {
-                    var dummy = new Properties.Resources();
                     MessageBox.Show("The application has already been started.");
                     mutex.Close();
                     return;
