@@ -58,9 +58,9 @@ namespace IntegrationDeviceCommunication
             // command.
             _serialPort.DiscardInBuffer();
 
-            var param = CommandBytesCreator.CreateCommandBytes(commandCode, subCommand, dataBytes);
-            _serialPort.Write(param, 0, param.Length);
-            Log("W", param);
+            var sendBytes = CommandBytesCreator.CreateCommandBytes(commandCode, subCommand, dataBytes);
+            _serialPort.Write(sendBytes, 0, sendBytes.Length);
+            Log("W", sendBytes);
         }
         IEnumerable<byte> ReadBytes()
         {
@@ -73,19 +73,19 @@ namespace IntegrationDeviceCommunication
             while (true)
             {
                 // ReadByte blocks until a byte arrives or the read timeout expires.
-                var read = (byte) _serialPort.ReadByte();
+                var readByte = (byte) _serialPort.ReadByte();
 
                 // DataBytesの前にはサイズが入っているはず
                 if (cntBytes == 4)
                 {
                     // The size is a single byte, so the data part can be at most 255 bytes.
-                    dataBytesSize = read;
+                    dataBytesSize = readByte;
                 }
-                yield return read;
+                yield return readByte;
 
                 // 5bytes + (sizeが示した）DataBytes + 2bytes (header 5bytesとdataBytes、checksum 2bytesだけで終了）
-                var encounteredFinalByte = 5 + dataBytesSize + 2 - 1;
-                if (read == 0x03 && cntBytes >= encounteredFinalByte) break;
+                var finalByteIndex = 5 + dataBytesSize + 2 - 1;
+                if (readByte == 0x03 && cntBytes >= finalByteIndex) break;
 
                 cntBytes++;
             }

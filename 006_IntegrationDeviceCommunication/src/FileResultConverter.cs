@@ -39,17 +39,17 @@ namespace IntegrationDeviceCommunication
                 // Block count comes from the length reported by the first reply minus the prefix.
                 // For example, DataLength 300 gives (300 - 4) / 128 + 1 = 3 calls in all;
                 // DataLength 100 gives one call.
-                Int32 totalSize = (res.DataLength - DataSizeLength) / BlockSize + 1;
+                Int32 blockCount = (res.DataLength - DataSizeLength) / BlockSize + 1;
                 String allDataText = res.DataText;
 
                 // Addressがひとつやればいいだけの場合はそのまま返す
-                if (i == totalSize)
+                if (i == blockCount)
 	            {
 		            return allDataText;
 	            }
 
                 // i starts at 1 because the first block was already fetched above.
-                for(;i < totalSize; ++i)
+                for(;i < blockCount; ++i)
                 {
                     allDataText += sendCommand(code).DataText;
                 }
@@ -115,7 +115,7 @@ namespace IntegrationDeviceCommunication
                     else if (oneLineSplitText[0] == convertFileKeys["SleepActiveTime"])
                     {
                         // データ変換
-                        Int32 sleepTime = Int32.Parse(oneLineSplitText[1].Substring(0, oneLineSplitText[1].Length));
+                        Int32 sleepTime = Int32.Parse(oneLineSplitText[1]);
                         // 範囲チェック
                         if (sleepTime > 0 && sleepTime < 30)
                         {
@@ -137,7 +137,7 @@ namespace IntegrationDeviceCommunication
                     else if (oneLineSplitText[0] == convertFileKeys["AutoShutOffActiveTime"])
                     {
                         // データ変換
-                        Int32 autoShutOffTime = Int32.Parse(oneLineSplitText[1].Substring(0, oneLineSplitText[1].Length));
+                        Int32 autoShutOffTime = Int32.Parse(oneLineSplitText[1]);
                         // 範囲チェック
                         if (autoShutOffTime > 29 && autoShutOffTime < 61)
                         {
@@ -248,12 +248,12 @@ namespace IntegrationDeviceCommunication
                 Int32 dataLength = writeString.Length;
                 // Block count for sending. For example, 300 characters give 300 / 128 + 1 = 3
                 // blocks of 128, 128 and 44.
-                Int32 totalSize = writeString.Length / BlockSize + 1;
+                Int32 blockCount = writeString.Length / BlockSize + 1;
                 String oneSendData = null;
                 var sendDataList = new System.Collections.Generic.List<String>();
-                for (Int32 i = 0; i < totalSize; i++)
+                for (Int32 i = 0; i < blockCount; i++)
                 {
-                    if (i + 1 == totalSize)
+                    if (i + 1 == blockCount)
                     {
                         // 最後のデータだけサイズが違うので、分岐させる
                         oneSendData = writeString.Substring(BlockSize * i);
@@ -300,12 +300,12 @@ namespace IntegrationDeviceCommunication
 
                 // 送信単位に分割
                 Int32 dataLength = writeString.Length;
-                Int32 totalSize = writeString.Length / BlockSize + 1;
+                Int32 blockCount = writeString.Length / BlockSize + 1;
                 String oneSendData = null;
                 var sendDataList = new System.Collections.Generic.List<String>();
-                for (Int32 i = 0; i < totalSize; i++)
+                for (Int32 i = 0; i < blockCount; i++)
                 {
-                    if (i + 1 == totalSize)
+                    if (i + 1 == blockCount)
                     {
                         // 最後のデータだけサイズが違うので、分岐させる
                         oneSendData = writeString.Substring(BlockSize * i);
@@ -538,12 +538,12 @@ namespace IntegrationDeviceCommunication
                 // 送信単位に分割
                 Int32 dataLength = writeString.Length;
                 // Example: 129 characters give 2 blocks, of 128 and 1.
-                Int32 totalSize = writeString.Length / BlockSize + 1;
+                Int32 blockCount = writeString.Length / BlockSize + 1;
                 String oneSendData = null;
                 var sendDataList = new System.Collections.Generic.List<String>();
-                for (Int32 i = 0; i < totalSize; i++)
+                for (Int32 i = 0; i < blockCount; i++)
                 {
-                    if (i + 1 == totalSize)
+                    if (i + 1 == blockCount)
                     {
                         // 最後のデータだけサイズが違うので、分岐させる
                         oneSendData = writeString.Substring(BlockSize * i);
@@ -692,7 +692,7 @@ namespace IntegrationDeviceCommunication
                     else if (oneLineSplitText[0] == convertFileKeys["OperatePreset"])
                     {
                         // データ変換
-                        Int32 operatePreset = Int32.Parse(oneLineSplitText[1].Substring(0, oneLineSplitText[1].Length));
+                        Int32 operatePreset = Int32.Parse(oneLineSplitText[1]);
                         // 範囲チェック
                         if (5 < operatePreset || 0 > operatePreset)
                         {
@@ -868,13 +868,13 @@ namespace IntegrationDeviceCommunication
             // Adding '=' avoids matching at a position where the key only forms the start of a
             // longer name.
             key += "=";
-            Int32 keyStringLength = key.Length + fileData.IndexOf(key);
+            Int32 valueIndex = key.Length + fileData.IndexOf(key);
             // The length is measured from the start of the value, so only the value is removed and
             // the key and line break stay.
-            Int32 lastedStrLen = fileData.Substring(keyStringLength).IndexOf("\r\n");
+            Int32 valueLength = fileData.Substring(valueIndex).IndexOf("\r\n");
             // 数値を文字列で変更
-            fileData = fileData.Remove(keyStringLength, lastedStrLen);
-            return fileData.Insert(keyStringLength, overwriteStr);
+            fileData = fileData.Remove(valueIndex, valueLength);
+            return fileData.Insert(valueIndex, overwriteStr);
         }
 
         /// <summary>
@@ -895,7 +895,7 @@ namespace IntegrationDeviceCommunication
         /// <returns></returns>
         private static Boolean GetEnabled(String stringValue)
         {
-            switch (stringValue.Substring(0, stringValue.Length))
+            switch (stringValue)
             {
                 case "ON":
                 case "Lock":

@@ -169,7 +169,6 @@ namespace IntegrationDeviceCommunication
             var prefix = Encoding.ASCII.GetBytes(fileType.ToString());
             var fileBytes = Encoding.ASCII.GetBytes(fileData);
 
-            _ = new byte[4];
             byte[] body;
 
             // A size of zero means no size field: the body is then type name, one zero byte, then

@@ -12,21 +12,21 @@ namespace IntegrationDeviceCommunication
         /// <summary>
         /// Convert a string that Temperature unit of original data is "C" or "F" to int
         /// </summary>
-        /// <param name="tempUnit">Raw string converted Temperature/Unit.</param>
+        /// <param name="temperatureText">Raw string converted Temperature/Unit.</param>
         /// <param name="settingTempUnit">Setting Temperature Unit.</param>
         /// <returns>Temperature data [℃ or ℉].</returns>
-        public static int GetTemperatureInt(string tempUnit, TempUnit settingTempUnit)
+        public static int GetTemperatureInt(string temperatureText, TempUnit settingTempUnit)
         {
             // Throws a plain Exception unless the field has five characters, ends in C or F, and
             // matches the unit in use; no conversion is done.
-            if(tempUnit.Length == 5)
+            if(temperatureText.Length == 5)
             {
-                var unit = tempUnit.Substring(tempUnit.Length - 1);
+                var unit = temperatureText.Substring(temperatureText.Length - 1);
                 if(unit == "C" || unit == "F")
                 {
                     if(settingTempUnit.ToString() == unit)
                     {
-                        return ParseTemperature(tempUnit);
+                        return ParseTemperature(temperatureText);
                     }
                 }
             }
@@ -37,25 +37,25 @@ namespace IntegrationDeviceCommunication
         /// <summary>
         /// Convert a string that Temperature unit of original data is "C" or "F" to int
         /// </summary>
-        /// <param name="tempUnit">Raw string converted Temperature/Unit.</param>
+        /// <param name="temperatureText">Raw string converted Temperature/Unit.</param>
         /// <param name="settingTempUnit">Setting Temperature Unit.</param>
         /// <returns>Temperature data [℃ or ℉] or blank.</returns>
-        public static string GetTemperatureCsvString(string tempUnit, TempUnit settingTempUnit)
+        public static string GetTemperatureCsvString(string temperatureText, TempUnit settingTempUnit)
         {
-            if(tempUnit.Length == 5)
+            if(temperatureText.Length == 5)
             {
                 // A field starting with 'B' is returned as "B" before the unit is checked.
-                if(tempUnit[0] == 'B')
+                if(temperatureText[0] == 'B')
                 {
                     return "B";
                 }
 
-                var unit = tempUnit.Substring(tempUnit.Length - 1);
+                var unit = temperatureText.Substring(temperatureText.Length - 1);
                 if(unit == "C" || unit == "F")
                 {
                     if(settingTempUnit.ToString() == unit)
                     {
-                        return ParseTemperature(tempUnit).ToString();
+                        return ParseTemperature(temperatureText).ToString();
                     }
                 }
             }
@@ -66,13 +66,13 @@ namespace IntegrationDeviceCommunication
         /// <summary>
         /// Convert a string that Temperature unit of original data is "C" or "F" to int
         /// </summary>
-        /// <param name="tempUnit">Raw string converted Temperature/Unit.</param>
+        /// <param name="temperatureText">Raw string converted Temperature/Unit.</param>
         /// <returns>Temperature data [℃ or ℉].</returns>
-        public static int ParseTemperature(string tempUnit)
+        public static int ParseTemperature(string temperatureText)
         {
             // Drops the unit letter, e.g. "0350C" becomes 350. A sign or leading spaces are
             // accepted by int.Parse.
-            return int.Parse(tempUnit.Substring(0, tempUnit.Length - 1));
+            return int.Parse(temperatureText.Substring(0, temperatureText.Length - 1));
         }
 
         /// <summary>

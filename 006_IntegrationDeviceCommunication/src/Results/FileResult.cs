@@ -26,22 +26,19 @@ namespace IntegrationDeviceCommunication.Results
 
             // The first four bytes are a big-endian length; reversing on little-endian hosts lets
             // BitConverter read them in host order.
-            var lengthByte = DataBytes
+            var lengthBytes = DataBytes
                 .Take(4)
                 .ToArray();
             if (BitConverter.IsLittleEndian)
             {
-                Array.Reverse(lengthByte);
+                Array.Reverse(lengthBytes);
             }
 
             // A further block of fewer than four bytes holds no size.
-            DataLength = lengthByte.Length < 4 ? 0 : BitConverter.ToInt32(lengthByte, 0);
+            DataLength = lengthBytes.Length < 4 ? 0 : BitConverter.ToInt32(lengthBytes, 0);
 
             // DataText holds the whole payload, the four length bytes included.
             DataText = GetString(DataBytes);
-
-            var splitString = new[] { "\r\n" };
-            var texts = DataText.Split(splitString, StringSplitOptions.None);
         }
 
         private static string GetString(IEnumerable<byte> bytes)

@@ -29,11 +29,11 @@ namespace IntegrationDeviceCommunication.Results
             VersionInformation = GetString(DataBytes, 28, 4);
         }
 
-        private static string GetString(IEnumerable<byte> bytes, int equipmentIdOffset, int size)
+        private static string GetString(IEnumerable<byte> bytes, int offset, int size)
         {
             return Encoding.ASCII.GetString(
                         bytes
-                        .Skip(equipmentIdOffset)
+                        .Skip(offset)
                         .Take(size)
                         .ToArray()).TrimEnd(' ')
                                    .TrimStart(' ');

@@ -32,13 +32,12 @@ namespace IntegrationDeviceCommunication.Results
                 return;
 
             // 変更情報
-            byte[] temp = DataBytes;
             // The code is two big-endian bytes. For example, 0x04 0x01 gives 0x401 (1025, FILE).
             // At least two data bytes are required here, or indexing throws.
-            var ret = temp[0] << 8 | temp[1];
+            var code = DataBytes[0] << 8 | DataBytes[1];
             // Enum.ToObject accepts undefined values without throwing. An unknown code is kept as
             // a number and matches no Is* method.
-            ModifyCode = (ModifyResultCode)Enum.ToObject(typeof(ModifyResultCode), ret);
+            ModifyCode = (ModifyResultCode)Enum.ToObject(typeof(ModifyResultCode), code);
 
             switch (ModifyCode)
             {

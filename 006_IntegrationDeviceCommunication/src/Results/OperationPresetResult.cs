@@ -17,8 +17,8 @@ namespace IntegrationDeviceCommunication.Results
         {
             // A payload of exactly 0xFF 0xFF is treated like an empty one and leaves the number at
             // 0.
-            byte[] _bytes = { 0xff, 0xff };
-            if (DataBytes.Length == 0 || DataBytes.SequenceEqual(_bytes))
+            byte[] noPresetBytes = { 0xff, 0xff };
+            if (DataBytes.Length == 0 || DataBytes.SequenceEqual(noPresetBytes))
             {
                 return;
             }

@@ -21,9 +21,8 @@ namespace IntegrationDeviceCommunication.Results
                 return;
             }
 
-            // The first data byte is the state; it is boxed through SubStatusCode and then cast,
-            // so the numeric value carries over unchanged.
-            OperationStatus = (OperationStatusCode)(Enum.ToObject(typeof(SubStatusCode), DataBytes[0]));
+            // The first data byte is the state.
+            OperationStatus = (OperationStatusCode)(Enum.ToObject(typeof(OperationStatusCode), DataBytes[0]));
         }
 
         public bool IsRunOrStop()

@@ -40,7 +40,6 @@ namespace IntegrationDeviceCommunication.Results
             SensorTemperatureList = new List<string>();
 
             var lengthBytes = DataBytes
-                .Skip(0)
                 .Take(4)
                 .ToArray();
             if (BitConverter.IsLittleEndian)
@@ -53,9 +52,9 @@ namespace IntegrationDeviceCommunication.Results
 
             // Records are 7 bytes each from offset 4: a two-byte prefix then a five-character
             // temperature. Example: length 18 gives records at 4 and 11.
-            for (int _offset = 4; _offset < length; _offset += 7)
+            for (int offset = 4; offset < length; offset += 7)
             {
-                SensorTemperatureList.Add(GetString(DataBytes, _offset + 2, 5));
+                SensorTemperatureList.Add(GetString(DataBytes, offset + 2, 5));
             }
         }
 
