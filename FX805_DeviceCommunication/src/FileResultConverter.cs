@@ -794,8 +794,7 @@ namespace FX805_DeviceCommunication
             fileData = fileData.Remove(endIndex, removeLength);
             // The new value may be longer or shorter than the old one. The rest of the text simply
             // shifts.
-            fileData = fileData.Insert(endIndex, overwriteStr);
-            return fileData;
+            return fileData.Insert(endIndex, overwriteStr);
         }
 
         /// <summary>

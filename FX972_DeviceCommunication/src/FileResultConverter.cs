@@ -160,8 +160,8 @@ namespace FX972_DeviceCommunication
             }
 
             // Runs once all lines are read, so the unit read from the file applies whatever the
-            // line order. If the LowTempAlarm key never appears, lowTempAlarmString is still null when it is
-            // passed here.
+            // line order. If the LowTempAlarm key never appears, lowTempAlarmString is still null
+            // when it is passed here.
             var tempValue = GetTemperatureValue(lowTempAlarmString, systemParameter.TempUnit);
             // Both bounds are inclusive; a value outside them throws.
             if (tempValue >= systemParameter.LowTempAlarmMin

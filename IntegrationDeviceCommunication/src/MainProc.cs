@@ -43,10 +43,10 @@ namespace IntegrationDeviceCommunication
                     return null;
                 }
 
-                var results = _com.GetId();
-                CheckMainStatus(results);
-                CheckDeviceId(results);
-                return results;
+                var result = _com.GetId();
+                CheckMainStatus(result);
+                CheckDeviceId(result);
+                return result;
             }
             catch (Exception e) when (e is DeviceIdCheckErrorException || e is CommunicationErrorException || e is TimeoutException || e is IOException || e is InvalidOperationException)
             {
@@ -74,14 +74,14 @@ namespace IntegrationDeviceCommunication
             }
         }
 
-        void CheckDeviceId(IdResult results)
+        void CheckDeviceId(IdResult result)
         {
-            _logger.Info($"EquipmentId:{results.EquipmentId}");
+            _logger.Info($"EquipmentId:{result.EquipmentId}");
             // Enum.IsDefined with a string matches member names only, so "FX305" passes and "1"
             // does not.
-            if (!Enum.IsDefined(typeof(SolderingStationApp), results.EquipmentId))
+            if (!Enum.IsDefined(typeof(SolderingStationApp), result.EquipmentId))
             {
-                throw new DeviceIdCheckErrorException($"EquipmentId:{results.EquipmentId}");
+                throw new DeviceIdCheckErrorException($"EquipmentId:{result.EquipmentId}");
             }
         }
     }
